@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class GoTo : MonoBehaviour
+{
+    private void Start()
+    {
+        SceneManager.LoadScene("mainScene");
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapObject : MonoBehaviour
+{
+    public EMapObject myId;
+}

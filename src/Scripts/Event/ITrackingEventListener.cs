@@ -1,0 +1,5 @@
+namespace Percent.Event {
+    public interface ITrackingEventListener {
+        void onTriggerTrackingEvent<T>(T arg);
+    }
+}

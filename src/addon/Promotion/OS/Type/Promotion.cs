@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Percent {
+    public enum PromotionType {
+        IMAGE,
+        SLIDE,
+        VIDEO,
+        PLAYABLE,
+        BADGE,
+    }
+}
