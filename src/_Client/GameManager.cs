@@ -86,7 +86,7 @@ public class GameManager: MonoBehaviour {
             EnemySpawnManager.Instance.RespawnEnemies ();
         } else {
             GameLogic.Instance.SetNewGame ();
-            if(PlayerInfo.Instance.myData.selectedStageMode == StageMode.Stage)
+            if(PlayerInfo.Instance.myData.selectedStageMode == StageMode.Normal)
             {
                 EnemySpawnManager.Instance.StartSpawn(StageDataManager.Instance.GetStageData(PlayerInfo.Instance.stageSelect));
 

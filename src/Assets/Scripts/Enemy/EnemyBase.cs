@@ -193,6 +193,11 @@ public class EnemyBase : MonoBehaviour
         GameLogic.Instance.EnemyAttackOverCountUp();
     }
 
+    protected void AttackOver()
+    {
+        ActionOver();
+    }
+
     #endregion
 
     #region 행동관련 함수들
@@ -294,6 +299,7 @@ public class EnemyBase : MonoBehaviour
     #endregion
     public virtual void Action()
     {
+        AttackMotion();
     }
 
     public void Freeze(int freezeCount)
@@ -420,7 +426,7 @@ public class EnemyBase : MonoBehaviour
         }
 
 
-        if (PlayerInfo.Instance.myData.selectedStageMode == GameMode.SOLO)
+        if (PlayerInfo.Instance.myData.selectedStageMode == StageMode.Normal)
         {
             var coin = (int)(EnemySpawnManager.Instance.LEVEL * Random.Range(20, 26) *
                              baseData.giveMoneyRatio);

@@ -120,7 +120,7 @@ public class GameLogic : MonoBehaviour
         }
         UIGameManager.Instance.WeaponSelect(null);
 
-        if(PlayerInfo.Instance.myData.selectedStageMode == StageMode.Basic) {
+        if(PlayerInfo.Instance.myData.selectedStageMode == StageMode.Normal) {
             if (PlayerInfo.Instance.stageSelect == 10) {
                 SocialPlatformManager.Instance.BestStageAchievement(10);
             } else if (PlayerInfo.Instance.stageSelect == 50) {

@@ -188,7 +188,7 @@ public class UIGameManager : MonoBehaviour
 					if (PlayerInfo.Instance.myData.myFirstWeapon != 0 || PlayerInfo.Instance.myData.mySecondWeapon != 0 || PlayerInfo.Instance.myData.myThirdWeapon != 0)
 					{
 						TutorialManager.Instance.OpenTutorialNum(4);
-						TutorialManager.Instance.SetAlpha(alp: false);
+						TutorialManager.Instance.SetAlpha(false);
 					}
 				}
 				else
@@ -199,8 +199,8 @@ public class UIGameManager : MonoBehaviour
 		}
 		else if ((bool)TutorialManager.Instance)
 		{
-			TutorialManager.Instance.RaycastSetActive(isActive: false);
-			TutorialManager.Instance.SetAlpha(alp: false);
+			TutorialManager.Instance.RaycastSetActive(false);
+			TutorialManager.Instance.SetAlpha(false);
 		}
 		StartCoroutine(NewBestStageCheck());
 	}
@@ -436,7 +436,7 @@ public class UIGameManager : MonoBehaviour
 
 	public void GameClear()
 	{
-		GameLogic.Instance.SetGameClear(isGameClear: true);
+		GameLogic.Instance.SetGameClear(true);
 		if (PlayerInfo.Instance.myData.selectedStageMode == StageMode.Normal)
 		{
 			GameLogic.Instance.GameClear();

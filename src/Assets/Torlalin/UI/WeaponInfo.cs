@@ -85,7 +85,7 @@ public class WeaponInfo : MonoBehaviour
         var c = CharacterDataManager.Instance.GetCharacterData(PlayerInfo.Instance.myData.mySelectSkin);
         foreach (var item in c.abilityStats)
         {
-            if (item.ability == EAbility.ATTACK)
+            if (item.ability == EAbility.ATK)
             {
                 characterAtkPoint = item.value;
                 break;

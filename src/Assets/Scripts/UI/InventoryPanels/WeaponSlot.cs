@@ -204,7 +204,7 @@ public class WeaponSlot : MonoBehaviour
                     }
                     else
                     {
-                        UIMainManager.Instance.CenterMessage(LanguageManager.instance.translate("notenoughtruby"));
+                        UIMainManager.Instance.CenterMessage(LanguageManager.instance.translate("notenoughruby"));
                     }
                 }
                 break;

@@ -78,7 +78,7 @@ public class SkinSlot : MonoBehaviour {
                 }
                 else
                 {
-                    UIMainManager.Instance.CenterMessage(LanguageManager.instance.translate("notenoughtruby"));
+                    UIMainManager.Instance.CenterMessage(LanguageManager.instance.translate("notenoughruby"));
                 }
                 break;
         }

@@ -16,7 +16,7 @@ public class GoMain : MonoBehaviour
     }
     IEnumerator SceneLoad()
     {
-        AsyncOperation  info =  SceneManager.LoadSceneAsync("MainUI");
+        AsyncOperation  info =  SceneManager.LoadSceneAsync("mainScene");
         info.allowSceneActivation = false;
 
         while (true)

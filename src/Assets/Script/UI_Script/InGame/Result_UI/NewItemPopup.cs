@@ -53,7 +53,7 @@ public class NewItemPopup : MonoBehaviour
 	public void	EquipThisItem()
 	{
     BallBase player0 = GameLogic.Instance.player[0];
-		if (PlayerInfo.Instance.myData.myItem != EWeapon.None)
+		if (PlayerInfo.Instance.myData.myItem != EWeapon.NONE)
     {
 			player0.TryRemoveWeapon(PlayerInfo.Instance.myData.myItem);
     }

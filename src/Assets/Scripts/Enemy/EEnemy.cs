@@ -1,0 +1,25 @@
+public enum EEnemy
+{
+    Normal,
+    Jump,
+    Healer,
+    Fire,
+    Gunner,
+    Lurker,
+    Follow,
+    BigFollow,
+    Frost,
+    Gravity,
+    Sickle,
+    Shoot4way,
+    Shoot8way,
+    UpAndDown,
+    Whirlwind,
+    WhirlSickle,
+    Spider,
+    SpiderMine,
+    Tombstone,
+    Protein,
+    Gunslinger,
+    Savnock
+}

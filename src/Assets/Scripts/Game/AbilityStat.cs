@@ -1,0 +1,6 @@
+[System.Serializable]
+public class AbilityStat
+{
+    public EAbility ability;
+    public int value;
+}

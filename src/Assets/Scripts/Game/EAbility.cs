@@ -1,0 +1,8 @@
+public enum EAbility
+{
+    ATK,
+    HEALTH,
+    SPEED,
+    CRITICALDAMAGE,
+    CRITICALPERCENT,
+}

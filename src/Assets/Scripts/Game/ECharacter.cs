@@ -1,0 +1,19 @@
+public enum ECharacter
+{
+    NORMAL = 0,
+    HP_MANY,
+    CRITICAL,
+    SUPERSMALL,
+    MAMORU,
+    NURSE,
+    QUADRANGLE,
+    TRIANGLE,
+    MANA_MANY,
+    STOPBOMB,
+    MOREMONEY,
+    PASSOBJECT,
+    FREEZER,
+    LIGHTNING,
+    SUPERFAST,
+    BERSERKER,
+}

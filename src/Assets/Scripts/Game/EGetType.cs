@@ -1,0 +1,7 @@
+public enum EGetType
+{
+    ADS,
+    GOLD,
+    RUBY,
+    ITEM,
+}

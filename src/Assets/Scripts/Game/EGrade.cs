@@ -1,0 +1,6 @@
+public enum EGrade
+{
+    FIRST = 0,
+    SECOND = 1,
+    THIRD = 2,
+}

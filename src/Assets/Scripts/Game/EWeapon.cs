@@ -1,0 +1,25 @@
+public enum EWeapon
+{
+    NONE = 0,
+    Explosion,
+    Giant,
+    Lightning,
+    Twins,
+    OnePunch,
+    Lighter,
+    Knife,
+    Meteor,
+    Push,
+    Teleport,
+    Triforce,
+    Trident,
+    Tank_Laser,
+    Tank_Misiile,
+    BloodSucking,
+    Wing,
+    Fan,
+    Poop,
+    Reflect,
+    Ball,
+    END
+}

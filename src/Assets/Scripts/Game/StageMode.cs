@@ -1,0 +1,5 @@
+public enum StageMode
+{
+    Normal = 0,
+    Boss,
+}

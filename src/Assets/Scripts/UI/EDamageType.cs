@@ -1,0 +1,5 @@
+public enum EDamageType
+{
+    NORMAL,
+    CRITICAL,
+}

@@ -1,0 +1,5 @@
+public enum ERewardType
+{
+    GOLD = 0,
+    RUBY = 1,
+}
