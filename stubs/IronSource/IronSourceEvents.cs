@@ -1,5 +1,6 @@
 // Stands in for the IronSource SDK's IronSourceEvents: the static events the game subscribes to, raised by the agent.
 using System;
+using System.Reflection;
 
 public static class IronSourceEvents
 {
@@ -29,6 +30,12 @@ public static class IronSourceEvents
     public static event Action onBannerAdScreenDismissedEvent;
     public static event Action onBannerAdLeftApplicationEvent;
 #pragma warning restore CS0067
+
+    // Engine.Reset: a new start of the game has no listeners
+    internal static void Clear()
+    {
+        foreach (FieldInfo f in typeof(IronSourceEvents).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) f.SetValue(null, null);
+    }
 
     internal static void RaiseRewardedVideoAdOpened() { onRewardedVideoAdOpenedEvent?.Invoke(); }
     internal static void RaiseRewardedVideoAdClosed() { onRewardedVideoAdClosedEvent?.Invoke(); }

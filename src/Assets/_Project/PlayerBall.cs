@@ -4,8 +4,6 @@ using System.Collections;
 public class PlayerBall : BallBase
 {
     [SerializeField]
-    private float shootPowerScale = 0.15f;
-    [SerializeField]
     private float shootDrag = 1f;
     [SerializeField]
     private float stopSqrSpeed = 1f;
@@ -31,9 +29,7 @@ public class PlayerBall : BallBase
         }
         else
         {
-            int shootPower = myData.MyShootPower;
-            float power = strength * shootPower * shootPowerScale * (1f + SpeedPercent / 100f);
-            rigidbody2D.velocity = -normalVec.normalized * power;
+            rigidbody2D.velocity = -normalVec.normalized * strength * myData.MyShootPower;
 
             if (ghostSprites)
             {
@@ -46,25 +42,6 @@ public class PlayerBall : BallBase
         }
 
         StartCoroutine("StopCheckCoroutine");
-    }
-
-    private int SpeedPercent
-    {
-        get
-        {
-            int percent = 0;
-            if (myData != null && myData.baseData != null && myData.baseData.abilityStats != null)
-            {
-                for (int i = 0; i < myData.baseData.abilityStats.Count; i++)
-                {
-                    if (myData.baseData.abilityStats[i].ability == EAbility.SPEED)
-                    {
-                        percent += myData.baseData.abilityStats[i].value;
-                    }
-                }
-            }
-            return percent;
-        }
     }
 
     private bool IsBlockBallAttack

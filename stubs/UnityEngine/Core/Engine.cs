@@ -22,14 +22,12 @@ namespace UnityEngine
         static readonly List<Component> pendingStart = new List<Component>();
         static readonly Dictionary<(Type, string), MethodInfo> messageCache = new Dictionary<(Type, string), MethodInfo>();
         static int fixedStepCount;
-        internal static float levelLoadTime;
 
         internal sealed class Invocation
         {
             public MonoBehaviour owner;
             public string methodName;
             public float time;
-            public float repeatRate;
         }
 
         enum Wait { NextFrame, Seconds, Fixed, EndOfFrame, OtherCoroutine, IsDone }
@@ -49,7 +47,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.unscaledDeltaTime = unscaledDelta;
             Time.deltaTime = unscaledDelta * Time.timeScale;
-            Time.unscaledTime += unscaledDelta;
             Time.realtimeSinceStartup += unscaledDelta;
             Time.time += Time.deltaTime;
 
@@ -95,14 +92,14 @@ namespace UnityEngine
             exceptions.Clear();
             Time.timeScale = 1f;
             Time.fixedDeltaTime = 0.02f;
-            Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = Time.fixedTime = Time.realtimeSinceStartup = 0f;
+            Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.fixedTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
-            levelLoadTime = 0f;
             DG.Tweening.TweenRunner.Clear();
             Physics2D.ResetWorld();
             SceneManagement.SceneManager.ResetWorld();
             Purchasing.UnityPurchasing.TestPaymentsSucceed = false;
             global::IronSource.TestFill = false;
+            IronSourceEvents.Clear();
         }
 
         /// <summary>Sends a message (OnApplicationPause, OnApplicationQuit...) to every active script, as the player does.</summary>
@@ -117,7 +114,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
-            levelLoadTime = Time.time;
         }
 
         // ---- components and messages ----
@@ -162,7 +158,7 @@ namespace UnityEngine
 
         static void Wake(Component c)
         {
-            if (c.destroyed) return;
+            if (c.destroyed || !c.owner.activeInHierarchy) return;
             if (!c.awoken)
             {
                 c.awoken = true;
@@ -390,9 +386,9 @@ namespace UnityEngine
 
         // ---- invokes and destroys ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
         {
-            invokes.Add(new Invocation { owner = owner, methodName = methodName, time = Time.time + time, repeatRate = repeatRate });
+            invokes.Add(new Invocation { owner = owner, methodName = methodName, time = Time.time + time });
         }
 
         static void RunInvokes()
@@ -401,8 +397,7 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(inv) || Time.time < inv.time - 1E-5f) continue;
                 if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
-                if (inv.repeatRate > 0f) inv.time += inv.repeatRate;
-                else invokes.Remove(inv);
+                invokes.Remove(inv);
                 MethodInfo m = FindMethod(inv.owner.GetType(), inv.methodName);
                 if (m == null) Debug.LogError($"Trying to Invoke method: {inv.owner.GetType().Name}.{inv.methodName} couldn't be called.");
                 else Call(inv.owner, m, null);

@@ -18,8 +18,6 @@ namespace UnityEngine
             set => objectName = value;
         }
 
-        public int GetInstanceID() => instanceId;
-
         internal bool IsAlive => !destroyed;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -46,12 +44,12 @@ namespace UnityEngine
             else if (!Engine.destroyQueue.Contains(obj)) Engine.destroyQueue.Add(obj);
         }
 
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
+            Transform root = go?.transform;
+            while (root?.parent != null) root = root.parent;
+            if (root != null) root.gameObject.dontDestroyOnLoad = true;
         }
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, null, null, true);

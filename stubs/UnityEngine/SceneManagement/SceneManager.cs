@@ -93,6 +93,7 @@ namespace UnityEngine.SceneManagement
         {
             pending.Clear();
             active = new Scene(-1, "");
+            sceneLoaded = null;
         }
     }
 }
