@@ -3,23 +3,16 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        private string m_Name;
         private float m_NormalizedTime;
 
-        internal AnimatorStateInfo(string name, float normalizedTime)
+        internal AnimatorStateInfo(float normalizedTime)
         {
-            m_Name = name;
             m_NormalizedTime = normalizedTime;
         }
 
         public float normalizedTime
         {
             get { return m_NormalizedTime; }
-        }
-
-        public bool IsName(string name)
-        {
-            return m_Name != null && m_Name == name;
         }
     }
 
@@ -57,7 +50,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(m_State, NormalizedTime());
+            return new AnimatorStateInfo(NormalizedTime());
         }
 
         // the state machine restarts from its default state each time the animator is enabled

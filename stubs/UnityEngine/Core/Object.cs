@@ -18,8 +18,6 @@ namespace UnityEngine
             set => objectName = value;
         }
 
-        internal bool IsAlive => !destroyed;
-
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
         public static bool operator ==(Object a, Object b)
