@@ -42,7 +42,11 @@ namespace Example
             Single<EnemyDataManager>("EnemyDataManager", false, e =>
             {
                 Kit.LoadData(e, "enemies.json");
-                foreach (EnemyData d in e.enemyDataList) d.icon = Kit.Blank<Sprite>(d.enemyId.ToString());
+                foreach (EnemyData d in e.enemyDataList)
+                {
+                    d.icon = Kit.Blank<Sprite>(d.enemyId.ToString());
+                    d.enemyPrefabSrc = Enemies.Prefab(d.enemyId);
+                }
             });
             Single<StageDataManager>("StageDataManager", false, s => Kit.LoadData(s, "stages.json"));
             Single<MapObjectDataManager>("MapObjectDataManager", false, m => m.mapObjDataList = new List<MapObjectData>
