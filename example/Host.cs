@@ -66,7 +66,7 @@ namespace Example
             ProjectSettings.AddSortingLayer("Particle");
         }
 
-        // What the Resources folders hold: the weapon preview videos and the effects some weapons load.
+        // What the Resources folders hold: the weapon preview videos, the effects some weapons load and the Triforce they fire.
         static void ResourcesFolder()
         {
             foreach (EWeapon w in Enum.GetValues(typeof(EWeapon)))
@@ -85,6 +85,19 @@ namespace Example
             GameObject laser = Kit.Prefab("TankLaser", true);
             Kit.Blanks(laser.AddComponent<TankLaser>());
             Resources.Register("TankLaser", laser);
+            GameObject triforce = Kit.Prefab("Triforce", true);
+            foreach (Vector3 p in new[] { new Vector3(0f, 0.3f), new Vector3(-0.26f, -0.15f), new Vector3(0.26f, -0.15f) })
+            {
+                GameObject part = Kit.Obj("TriforcePart", triforce.transform);
+                part.transform.localPosition = p;
+                part.AddComponent<CircleCollider2D>().isTrigger = true;
+                part.AddComponent<Rigidbody2D>().isKinematic = true;
+                part.AddComponent<PlayerAttack>();
+                part.AddComponent<GoFoward>();
+            }
+            triforce.AddComponent<Triforce>();
+            triforce.AddComponent<AutoDestroy>().duration = 3f;
+            Resources.Register("Triforce", triforce);
         }
 
         // Runs one typed command and returns what it printed (the game's log included).

@@ -51,7 +51,7 @@ namespace Example
             Single<StageDataManager>("StageDataManager", false, s => Kit.LoadData(s, "stages.json"));
             Single<MapObjectDataManager>("MapObjectDataManager", false, m => m.mapObjDataList = new List<MapObjectData>
             {
-                new MapObjectData { name = "ItemBox", id = EMapObject.ItemBox }
+                new MapObjectData { name = "ItemBox", id = EMapObject.ItemBox, mapObjSrc = ItemBox() }
             });
             Single<InventoryManager>("@InventoryManager");
             Single<LanguageManager>("LanguageManager", true, l =>
@@ -110,6 +110,16 @@ namespace Example
             Kit.Set(front, "nextStageNumberSrc", number.GetComponent<NextStageNumber>());
             Kit.Blanks(front);
             Kit.Activate(root);
+        }
+
+        // A box the ball breaks to find an item.
+        static GameObject ItemBox()
+        {
+            GameObject box = Kit.Prefab("ItemBox", true);
+            box.AddComponent<SpriteRenderer>();
+            box.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
+            box.AddComponent<MapObject>().myId = EMapObject.ItemBox;
+            return box;
         }
 
         // ObjectPoolManager finds its pools among its children when it wakes.
