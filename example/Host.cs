@@ -36,6 +36,7 @@ namespace Example
                 Engine.SendToAll("OnApplicationQuit");
                 Engine.Reset();
                 Kit.Clear();
+                shown.Clear();
                 quit = false;
                 Directory.CreateDirectory(dataDir);
                 Application.persistentDataPath = Path.GetFullPath(dataDir);
@@ -116,7 +117,7 @@ namespace Example
                     Drag(args);
                     break;
                 case "wait":
-                    Engine.Step(float.Parse(args[0], CultureInfo.InvariantCulture));
+                    Step(float.Parse(args[0], CultureInfo.InvariantCulture));
                     break;
                 case "show":
                     Show();
@@ -172,12 +173,23 @@ namespace Example
                 values[i] = ps[i].ParameterType == typeof(PointerEventData) ? Pointer(Center)
                     : i < args.Length ? Convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
 
-            var before = new HashSet<MessageText>(Object.FindObjectsOfType<MessageText>());
             object result = m.Invoke(receiver, values);
             if (m.ReturnType != typeof(void) && !(result is System.Collections.IEnumerator)) Console.WriteLine("=> " + result);
             Settle();
-            foreach (MessageText msg in Object.FindObjectsOfType<MessageText>())
-                if (!before.Contains(msg)) Console.WriteLine("message: " + TextOf(msg.gameObject));
+        }
+
+        static readonly HashSet<MessageText> shown = new HashSet<MessageText>();
+
+        // Runs the loop frame by frame, printing each text that appears: centre messages, damage, critical hits, coins.
+        static void Step(float seconds)
+        {
+            for (int f = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime)); f > 0; f--)
+            {
+                Engine.Step(Engine.FrameTime);
+                foreach (MessageText msg in Object.FindObjectsOfType<MessageText>())
+                    if (shown.Add(msg)) Console.WriteLine((msg.name.StartsWith("CenterMessage") ? "message" : msg.name.Replace("(Clone)", "")) + ": " + TextOf(msg.gameObject));
+            }
+            shown.RemoveWhere(m => m == null);
         }
 
         static int Needed(MethodInfo m) => m.GetParameters().Count(p => !p.IsOptional && p.ParameterType != typeof(PointerEventData));
@@ -194,8 +206,8 @@ namespace Example
         // A few frames for the press to show, longer while the fader changes scene.
         static void Settle()
         {
-            Engine.Step(0.5f);
-            for (int i = 0; i < 10 && FrontUI.Instance && (bool)Kit.Get(FrontUI.Instance, "isChanging"); i++) Engine.Step(0.5f);
+            Step(0.5f);
+            for (int i = 0; i < 10 && FrontUI.Instance && (bool)Kit.Get(FrontUI.Instance, "isChanging"); i++) Step(0.5f);
         }
 
         static object Convert(string text, Type type)
@@ -293,7 +305,9 @@ namespace Example
             {
                 object pad = (object)Object.FindObjectOfType<TouchPanel>() ?? Object.FindObjectOfType<TouchPad>()
                     ?? throw new ArgumentException("no touch pad in this scene");
-                Drag((Component)pad, Center, Center + new Vector2(dx, dy));
+                GameObject block = Kit.Named("TouchBlock");
+                if (block && block.activeInHierarchy) Console.WriteLine("the touch pad is blocked now");
+                else Drag((Component)pad, Center, Center + new Vector2(dx, dy));
                 return;
             }
             if (args.Length < 2) throw new ArgumentException("drag dx dy | drag From To | drag From dx dy");
@@ -312,16 +326,16 @@ namespace Example
                 ?? throw new ArgumentException(target.name + " takes no pointer");
             PointerEventData data = Pointer(start);
             down.OnPointerDown(data);
-            Engine.Step(Engine.FrameTime);
+            Step(Engine.FrameTime);
             const int moves = 10;
             for (int i = 1; i <= moves; i++)
             {
                 Vector2 p = Vector2.Lerp(start, end, i / (float)moves);
                 data.position = p;
                 foreach (IDragHandler h in target.GetComponents<MonoBehaviour>().OfType<IDragHandler>()) h.OnDrag(data);
-                Engine.Step(Engine.FrameTime);
+                Step(Engine.FrameTime);
             }
-            Engine.Step(0.1f);
+            Step(0.1f);
             foreach (IPointerUpHandler h in target.GetComponents<MonoBehaviour>().OfType<IPointerUpHandler>()) h.OnPointerUp(data);
             Settle();
         }
@@ -353,6 +367,7 @@ namespace Example
             }
             if (GameLogic.Instance)
             {
+                Console.WriteLine("turn: " + (GameLogic.Instance.isGameClear ? "stage clear" : GameManager.Instance.isGameOver ? "game over" : GameLogic.Instance.isPlayerTurn ? "player" : "enemies"));
                 foreach (BallBase ball in Object.FindObjectsOfType<BallBase>())
                     Console.WriteLine("ball " + ball.myType + ": HP " + ball.myHp + "/" + ball.myHpMax
                         + "  mana " + (int)GameLogic.Instance.manaCostnow + "/" + (int)GameLogic.Instance.manaCostMax);

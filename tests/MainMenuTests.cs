@@ -92,7 +92,7 @@ public class MainMenuTests : GameTest
         Assert.Equal(StageMode.Boss, Data.selectedStageMode);
         Assert.Equal(EEnemy.Protein, Data.selectedBoss);
 
-        Press("call GameObject#GoHome SetActive true");
+        Press("call UIGameManager GoMain");
         Press("wait 1");
         Assert.Equal("mainScene", Scene);
         Press("call UIMainManager OpenBossPopup");
@@ -317,7 +317,7 @@ public class MainMenuTests : GameTest
         Weapon(EWeapon.Explosion).IsHave = true;
         InventoryManager.Instance.SaveData();
 
-        Press("call GameObject#GoHome SetActive true");
+        Press("call UIGameManager GoMain");
         Press("wait 1");
         Assert.Equal(2, TutorialManager.Instance.num);
         Assert.True(Named("TutorialWeaponTab").activeSelf);

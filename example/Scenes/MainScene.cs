@@ -113,7 +113,7 @@ namespace Example
             return msg;
         }
 
-        static void Money(Transform root)
+        public static void Money(Transform root)
         {
             GameObject coin = UI("Coin", root, typeof(CoinText));
             Text("CoinValue", coin.transform);
@@ -121,7 +121,7 @@ namespace Example
             Text("RubyValue", ruby.transform);
         }
 
-        static void GetDirectionObject(Transform root)
+        public static void GetDirectionObject(Transform root)
         {
             GameObject go = UI("GetDirection", root);
             GetDirection direction = go.AddComponent<GetDirection>();

@@ -28,7 +28,12 @@ namespace Example
             Single<CharacterDataManager>("CharacterDataManager", false, c =>
             {
                 Kit.LoadData(c, "characters.json");
-                foreach (CharacterData d in c.characterDataList) d.icon = Kit.Blank<Sprite>(d.name);
+                GameObject ball = GameScene.PlayerPrefab();
+                foreach (CharacterData d in c.characterDataList)
+                {
+                    d.icon = Kit.Blank<Sprite>(d.name);
+                    d.playerSrc = ball;
+                }
             });
             Single<WeaponDataManager>("WeaponDataManager", false, w =>
             {

@@ -16,8 +16,14 @@ namespace UnityEngine
         }
     }
 
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
     public class Animator : Behaviour
     {
+        public AnimatorUpdateMode updateMode { get; set; }
+
+        private float Now => updateMode == AnimatorUpdateMode.UnscaledTime ? Time.realtimeSinceStartup : Time.time;
+
         private float m_Speed = 1f;
         private string m_State;
         private bool m_Started;
@@ -44,7 +50,7 @@ namespace UnityEngine
             }
             m_State = stateName;
             m_Started = true;
-            m_StartTime = Time.time;
+            m_StartTime = Now;
             m_StartNormalizedTime = normalizedTime;
         }
 
@@ -58,7 +64,7 @@ namespace UnityEngine
         {
             m_State = null;
             m_Started = true;
-            m_StartTime = Time.time;
+            m_StartTime = Now;
             m_StartNormalizedTime = 0f;
         }
 
@@ -67,16 +73,16 @@ namespace UnityEngine
             if (!m_Started)
             {
                 m_Started = true;
-                m_StartTime = Time.time;
+                m_StartTime = Now;
                 m_StartNormalizedTime = 0f;
             }
-            return m_StartNormalizedTime + (Time.time - m_StartTime) * m_Speed;
+            return m_StartNormalizedTime + (Now - m_StartTime) * m_Speed;
         }
 
         private void Rebase()
         {
             m_StartNormalizedTime = NormalizedTime();
-            m_StartTime = Time.time;
+            m_StartTime = Now;
         }
     }
 }

@@ -7,19 +7,24 @@ public class EnemySpawnManager : MonoBehaviour
 
     public float interval = 0.8f;
 
+    [SerializeField]
+    private int baseHp = 30;
+
     public int LEVEL { get; private set; }
 
     public StageData SelectedStageData { get; private set; }
 
     List<EnemyBase> enemiesList = new List<EnemyBase>();
     List<MapObject> mapObjectList = new List<MapObject>();
+    // the enemies handed their action this turn and still there: each of them reports the end of its action once
+    List<EnemyBase> actingList = new List<EnemyBase>();
 
     public List<EnemyBase> EnemiesList {
         get { return enemiesList; }
     }
 
     public int AliveEnemiesCount {
-        get { return enemiesList.Count; }
+        get { return actingList.Count; }
     }
 
     private void Awake() {
@@ -29,6 +34,16 @@ public class EnemySpawnManager : MonoBehaviour
 
     public void StartSpawn(StageData stageData) {
         SetStage(stageData);
+        foreach (StageEnemySpawnData data in stageData.enemySpawnDataList) {
+            EnemyBase enemy = Spawn(data.enemyId, data.spawnPosition);
+            enemy.SetHp(LEVEL * baseHp);
+            enemy.SetExtraData(ref data.extraData);
+        }
+        foreach (StageMapObjectSpawnData data in stageData.mapObjectSpawnDataList) {
+            SpawnMapObject(data.mapObjectId, data.spawnPosition);
+        }
+        AliveEnemiesSave();
+        AliveMapObjectSave();
     }
 
     public void RespawnEnemies() {
@@ -36,6 +51,34 @@ public class EnemySpawnManager : MonoBehaviour
             SetStage(StageDataManager.Instance.GetBossStageData(PlayerInfo.Instance.stageSelect));
         } else {
             SetStage(StageDataManager.Instance.GetStageData(PlayerInfo.Instance.stageSelect));
+        }
+        int count = PlayerInfo.Instance.GetEnemyRespawnCount();
+        for (int i = 0; i < count; i++) {
+            EnemyRespawnData data = PlayerInfo.Instance.GetEnemyRespawnData(i);
+            EnemyBase enemy = Spawn(data.enemyType, data.pos);
+            enemy.SetBeforeHp(data.nowHp, data.maxHp);
+            enemy.SetExtraDataInGame(ref data.extraData);
+        }
+        count = PlayerInfo.Instance.GetMapObjectCount();
+        for (int i = 0; i < count; i++) {
+            MapObjectSaveData data = PlayerInfo.Instance.GetMapObject(i);
+            SpawnMapObject(data.id, data.pos);
+        }
+    }
+
+    EnemyBase Spawn(EEnemy id, Vector3 pos) {
+        GameObject obj = Instantiate(EnemyDataManager.Instance.GetEnemyData(id).enemyPrefabSrc, pos, Quaternion.identity);
+        EnemyBase enemy = obj.GetComponent<EnemyBase>();
+        enemy.myType = id;
+        AddEnemiesList(enemy);
+        return enemy;
+    }
+
+    void SpawnMapObject(EMapObject id, Vector3 pos) {
+        MapObjectData data = MapObjectDataManager.Instance.GetMapObjectData(id);
+        if (data != null && data.mapObjSrc != null) {
+            GameObject obj = Instantiate(data.mapObjSrc, pos, Quaternion.identity);
+            mapObjectList.Add(obj.GetComponent<MapObject>());
         }
     }
 
@@ -48,6 +91,7 @@ public class EnemySpawnManager : MonoBehaviour
 
     public void EnemyAllAction() {
         List<EnemyBase> enemies = new List<EnemyBase>(enemiesList);
+        actingList = enemies.FindAll(e => e != null && !e.IsDie);
         foreach (EnemyBase enemy in enemies) {
             if (enemy == null || enemy.IsDie) {
                 continue;
@@ -100,6 +144,7 @@ public class EnemySpawnManager : MonoBehaviour
         if (!enemiesList.Remove(enemy)) {
             return;
         }
+        actingList.Remove(enemy);
         UIGameManager.Instance.SetLeftCount(enemiesList.Count);
 
         if (enemiesList.Count == 0 && !GameLogic.Instance.isGameClear) {
