@@ -92,7 +92,6 @@ namespace Example
                 GameObject part = Kit.Obj("TriforcePart", triforce.transform);
                 part.transform.localPosition = p;
                 part.AddComponent<CircleCollider2D>().isTrigger = true;
-                part.AddComponent<Rigidbody2D>().isKinematic = true;
                 part.AddComponent<PlayerAttack>();
                 part.AddComponent<GoFoward>();
             }

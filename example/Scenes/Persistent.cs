@@ -127,7 +127,8 @@ namespace Example
             return box;
         }
 
-        // ObjectPoolManager finds its pools among its children when it wakes.
+        // ObjectPoolManager finds its pools among its children when it wakes. The weapons' triggers have no body of their
+        // own, so they meet only moving bodies (enemies, the ball), as their layers would in the project.
         static void Pools()
         {
             GameObject root = Kit.Obj("ObjectPoolManager");
@@ -135,7 +136,6 @@ namespace Example
             {
                 t.AddComponent<PlayerAttack>();
                 t.AddComponent<CircleCollider2D>().isTrigger = true;
-                t.AddComponent<Rigidbody2D>().isKinematic = true;
                 t.AddComponent<ParticleSystem>();
                 t.AddComponent<AutoInActive>().duration = 0.3f;
             });
@@ -145,8 +145,9 @@ namespace Example
             Pool(root, "TankMissile", 6, t =>
             {
                 t.AddComponent<SpriteRenderer>();
-                t.AddComponent<CircleCollider2D>().isTrigger = true;
-                t.AddComponent<Rigidbody2D>().isKinematic = true;
+                CircleCollider2D col = t.AddComponent<CircleCollider2D>();
+                col.isTrigger = true;
+                col.radius = 0.1f;
                 Kit.Blanks(t.AddComponent<TankMissile>());
             });
             Pool(root, "BloodItem", 6, t =>

@@ -203,7 +203,7 @@ namespace UnityEngine
             var list = new List<GameObject>();
             void Walk(GameObject g)
             {
-                if (activeOnly && !g.activeSelf) return;
+                if (activeOnly && !g.activeSelf && g != root) return;
                 list.Add(g);
                 foreach (Transform child in g.transform.children.ToArray()) Walk(child.gameObject);
             }
