@@ -19,7 +19,7 @@ namespace Example
     public static class Host
     {
         public const int OpeningIndex = 0, MainIndex = 1, GameIndex = 2, BossDemoIndex = 3;
-        public const string Commands = "commands: call Type[#object] Method [args] | drag dx dy | drag From[#object] To[#object] | wait seconds | show | quit";
+        public const string Commands = "commands: call Type[#object] Method [args] | drag dx dy [hold] | drag From[#object] To[#object] | wait seconds | show | quit";
 
         static bool settingsDone;
 
@@ -300,14 +300,14 @@ namespace Example
         static void Drag(string[] args)
         {
             float dx, dy;
-            if (args.Length == 2 && float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+            if (args.Length >= 2 && float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
                 && float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
             {
                 object pad = (object)Object.FindObjectOfType<TouchPanel>() ?? Object.FindObjectOfType<TouchPad>()
                     ?? throw new ArgumentException("no touch pad in this scene");
                 GameObject block = Kit.Named("TouchBlock");
                 if (block && block.activeInHierarchy) Console.WriteLine("the touch pad is blocked now");
-                else Drag((Component)pad, Center, Center + new Vector2(dx, dy));
+                else Drag((Component)pad, Center, Center + new Vector2(dx, dy), args.Length > 2 ? float.Parse(args[2], CultureInfo.InvariantCulture) : 0.1f);
                 return;
             }
             if (args.Length < 2) throw new ArgumentException("drag dx dy | drag From To | drag From dx dy");
@@ -319,8 +319,8 @@ namespace Example
             Drag(from, start, end);
         }
 
-        // pointer down, ten moves a frame apart, a few frames held still (so triggers and timing settle), pointer up
-        static void Drag(Component target, Vector2 start, Vector2 end)
+        // pointer down, ten moves a frame apart, held still a moment (so triggers and timing settle; longer if asked), pointer up
+        static void Drag(Component target, Vector2 start, Vector2 end, float hold = 0.1f)
         {
             var down = target.GetComponents<MonoBehaviour>().OfType<IPointerDownHandler>().FirstOrDefault()
                 ?? throw new ArgumentException(target.name + " takes no pointer");
@@ -335,7 +335,7 @@ namespace Example
                 foreach (IDragHandler h in target.GetComponents<MonoBehaviour>().OfType<IDragHandler>()) h.OnDrag(data);
                 Step(Engine.FrameTime);
             }
-            Step(0.1f);
+            Step(hold);
             foreach (IPointerUpHandler h in target.GetComponents<MonoBehaviour>().OfType<IPointerUpHandler>()) h.OnPointerUp(data);
             Settle();
         }

@@ -58,6 +58,18 @@ public class StageTests : GameTest
     }
 
     [Fact]
+    public void AShotReleasedOnTheTimingIsPerfect_TimeStopsUntilTheBannerHidesItself()
+    {
+        Enter();
+        Press("drag 0 -300 0.7");
+        Assert.True(Named("Perfect").activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Press("wait 1");
+        Assert.False(Named("Perfect").activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
     public void AnEnemysAttackHurtsTheBallUnderIt()
     {
         Enter();
