@@ -12,6 +12,16 @@ namespace UnityEngine.Purchasing
         public static bool TestPaymentsSucceed { get; set; }
 
         private static int transactionCount;
+        private static StoreController store;
+
+        // A test's own call: the store hands over a purchase this account already holds (restored or left unfinished).
+        public static void TestDeliverPurchase(string productId)
+        {
+            Product product = store.products.WithID(productId);
+            product.receipt = GooglePlayReceipt(product);
+            Debug.Log("UnityPurchasing: delivered " + productId);
+            store.listener.ProcessPurchase(new PurchaseEventArgs(product));
+        }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
@@ -24,7 +34,8 @@ namespace UnityEngine.Purchasing
             }
 
             Debug.Log("UnityPurchasing: initialized with " + products.Count + " products");
-            listener.OnInitialized(new StoreController(listener, new ProductCollection(products)), new ExtensionProvider());
+            store = new StoreController(listener, new ProductCollection(products));
+            listener.OnInitialized(store, new ExtensionProvider());
         }
 
         public static void ClearTransactionLog()
@@ -57,7 +68,7 @@ namespace UnityEngine.Purchasing
 
         private class StoreController : IStoreController
         {
-            private readonly IStoreListener listener;
+            internal readonly IStoreListener listener;
 
             public ProductCollection products { get; private set; }
 

@@ -408,6 +408,7 @@ public class IapManager : MonoBehaviour, IStoreListener
 		if (www.text.Equals("false"))
 		{
 			www.Dispose();
+			isBuy = false;
 			if(loadingBlockOff != null) loadingBlockOff();
 			yield break;
 		}
