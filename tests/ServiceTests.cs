@@ -171,4 +171,97 @@ public class ServiceTests : GameTest
         Assert.Equal(1, Hero(ECharacter.LIGHTNING).adsWatchedCount);
         Assert.False(Hero(ECharacter.LIGHTNING).IsHave);
     }
+
+    // ---- the game scene: the recovery offer at a stage clear, the game-over coins x2, the interstitial on the next stage ----
+
+    static BallBase Ball => GameLogic.Instance.player[0];
+
+    static void Stage()
+    {
+        Press("call UIMainManager StageSetActive true");
+        Press("call StageSlot#1 Enter");
+    }
+
+    // the last enemies die: what a winning shot leaves
+    static void ClearStage(int hp)
+    {
+        Ball.SetBeforeHp(hp, Ball.myHpMax);
+        foreach (EnemyBase e in Object.FindObjectsOfType<EnemyBase>()) e.Die();
+        Press("wait 2");
+    }
+
+    [Fact]
+    public void StageClearWithLowHpOffersRecoveryForAnAd()
+    {
+        Launch();
+        Stage();
+        ClearStage(17);
+        Assert.True(Named("AdsRecovery").activeSelf);
+        Assert.Contains("no rewarded video", Press("call UIGameManager AdsRegenerate"));
+        Press("wait 7");
+        Assert.Equal(17, Ball.myHp);
+
+        IronSource.TestFill = true;
+        Assert.Contains("event 광고 / 인게임 / recovery / 1", Press("call UIGameManager AdsRegenerate"));
+        Press("wait 2");
+        Assert.Equal(Ball.myHpMax, Ball.myHp);
+        Assert.Equal(10, (int)GameLogic.Instance.manaCostnow);
+        Assert.False(Named("AdsRecovery").activeSelf);
+    }
+
+    [Fact]
+    public void GameOverDoublesTheRunsCoinsForAnAd()
+    {
+        Launch();
+        Stage();
+        Data.isGamePlayingCoin = 120;
+        Press("call UIGameManager GamePause");
+        string log = Press("call UIGameManager GameOverForce") + Press("wait 3");
+        Assert.DoesNotContain("showing interstitial", log);
+        Assert.Contains("no rewarded video", Press("call GameOver ShowAds"));
+        Assert.Equal(500, (int)Data.coin);
+
+        IronSource.TestFill = true;
+        Assert.Contains("event 광고 / 인게임 / x2 / 1", Press("call GameOver ShowAds"));
+        Assert.Equal(620, (int)Data.coin);
+        Assert.True(Named("gotCoinObj").activeSelf);
+    }
+
+    [Fact]
+    public void NextStageShowsAnInterstitialAndTheMusicComesBack()
+    {
+        Launch();
+        Stage();
+        ClearStage(50);
+        IronSource.TestFill = true;
+        string log = Press("call UIGameManager NextStage");
+        Assert.Contains("showing interstitial", log);
+        Assert.Contains("PercentTracker: interstitial seen", log);
+        Assert.Equal(2, PlayerInfo.Instance.stageSelect);
+        Assert.Equal(0.2f, BGMManager.Instance.masterVolume);
+    }
+
+    [Fact]
+    public void WithNoAdsBoughtRecoveryAndCoinsX2ComeAtOnceAndNoInterstitialShows()
+    {
+        Launch();
+        Data.isRemoveADS = true;
+        PlayerInfo.Instance.SaveData();
+        Launch();
+        IronSource.TestFill = true;
+        Stage();
+        ClearStage(10);
+        string log = Press("call UIGameManager AdsRegenerate") + Press("wait 2");
+        Assert.DoesNotContain("IronSource", log);
+        Assert.DoesNotContain("GoogleAnalytics", log);
+        Assert.Equal(Ball.myHpMax, Ball.myHp);
+
+        Assert.DoesNotContain("interstitial", Press("call UIGameManager NextStage"));
+        Data.isGamePlayingCoin = 80;
+        Press("call UIGameManager GameOverForce");
+        int coin = (int)Data.coin;
+        Press("wait 3");
+        Assert.DoesNotContain("IronSource", Press("call GameOver ShowAds"));
+        Assert.Equal(coin + 80, (int)Data.coin);
+    }
 }

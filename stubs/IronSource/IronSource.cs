@@ -93,7 +93,17 @@ public class IronSource
         Debug.Log("IronSource: showing interstitial");
         IronSourceEvents.RaiseInterstitialAdOpened();
         IronSourceEvents.RaiseInterstitialAdShowSucceeded();
-        IronSourceEvents.RaiseInterstitialAdClosed();
+        new GameObject("IronSourceInterstitial").AddComponent<AdScreen>();
+    }
+
+    // the ad's screen over the game: the player closes it a frame later, and the game hears Closed then
+    private class AdScreen : MonoBehaviour
+    {
+        private void Update()
+        {
+            Destroy(gameObject);
+            IronSourceEvents.RaiseInterstitialAdClosed();
+        }
     }
 
     public void loadBanner(IronSourceBannerSize size, IronSourceBannerPosition position)

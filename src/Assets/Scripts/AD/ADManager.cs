@@ -68,6 +68,7 @@ public class ADManager : MonoBehaviour
         if (!IsNoAds())
         {
             InitRewardedVideo();
+            InitInterstitial();
         }
         else
             InitRewardedVideo();
