@@ -511,8 +511,8 @@ namespace Example
             Set(store, "goldAdsCooltimeCheck", AdsButton(gold, "GoldAds", ERewardType.GOLD));
 
             SoldOutCheckPackage starter = UI("StarterPackage", package).AddComponent<SoldOutCheckPackage>();
-            Set(starter, "starterPackage", Button(UI("StarterPackButton", starter.transform), () => UI_Store.Instance.BuyPackage(0)));
-            Blanks(starter);
+            Set(starter, "starterPackage", Offer(starter.transform, "StarterPackButton", "STARTER PACKAGE", () => UI_Store.Instance.BuyPackage(0)));
+            Set(starter, "starterPackageSoldout", Offer(starter.transform, "starterPackageSoldout", "SOLD OUT", null));
             Set(store, "soldOutCheckPackage", starter);
             EWeapon[] packWeapons = { EWeapon.Lighter, EWeapon.Triforce, EWeapon.Lightning };
             var checks = new CheckPackageWeapon[3];
@@ -527,9 +527,10 @@ namespace Example
             Set(store, "checkPackageWeapons", checks);
 
             SoldOutCheck soldOut = UI("SoldOut", etc).AddComponent<SoldOutCheck>();
-            Set(soldOut, "noads", Button(UI("NoAdsButton", soldOut.transform), () => UI_Store.Instance.BuyNoads()));
-            Set(soldOut, "coinDouble", Button(UI("CoinDoubleButton", soldOut.transform), () => UI_Store.Instance.BuyCoinDouble()));
-            Blanks(soldOut);
+            Set(soldOut, "noads", Offer(soldOut.transform, "NoAdsButton", "NO ADS", () => UI_Store.Instance.BuyNoads()));
+            Set(soldOut, "noadsSoldout", Offer(soldOut.transform, "noadsSoldout", "SOLD OUT", null));
+            Set(soldOut, "coinDouble", Offer(soldOut.transform, "CoinDoubleButton", "COIN x2", () => UI_Store.Instance.BuyCoinDouble()));
+            Set(soldOut, "coinDoubleSoldolut", Offer(soldOut.transform, "coinDoubleSoldolut", "SOLD OUT", null));
             Set(store, "soldOutCheck", soldOut);
             Button(UI("RestoreButton", etc), () => UI_Store.Instance.Restore());
             Button(UI("PrivacyButton", etc), UI("Privacy", etc).AddComponent<PrivacyPolicy>().OpenPolicy);
@@ -543,6 +544,14 @@ namespace Example
             Button(UI("StorePopupClose", popup.transform), storePopup.Close);
             Blanks(storePopup);
             Set(store, "storePopup", storePopup);
+        }
+
+        // an offer's button, or its sold-out sign, with the words its art shows
+        static GameObject Offer(Transform parent, string name, string words, UnityAction buy)
+        {
+            GameObject go = UI(name, parent);
+            Text("Offer", go.transform, words);
+            return buy == null ? go : Button(go, buy);
         }
 
         static AdsButtonCheck AdsButton(Transform parent, string name, ERewardType reward)
