@@ -38,12 +38,11 @@ public class ServiceTests : GameTest
     {
         Store(3);
         UnityPurchasing.TestPaymentsSucceed = true;
-        string log = Host.Run("call UI_Store BuyNoads");
+        string log = Press("call UI_Store BuyNoads");
         Assert.Contains("purchased " + Iap.inapp_no_ads, log);
         Assert.Contains("Start receipt validation", log);
         Assert.False(Data.isRemoveADS);
         Assert.False(Loading);
-        NoExceptions();
 
         log = Restored(Iap.inapp_no_ads);
         Assert.True(Data.isRemoveADS);
@@ -148,6 +147,8 @@ public class ServiceTests : GameTest
         Assert.Contains("no rewarded video", Press("call WeaponSlot#Knife Buy"));
         Press("wait 7");
         Assert.Equal(0, Weapon(EWeapon.Knife).adsWatchedCount);
+        AudioSource title = Named("UIMainManager").GetComponents<AudioSource>()[0];
+        Assert.False(title.isPlaying);
         Assert.Equal(0f, BGMManager.Instance.masterVolume);
 
         IronSource.TestFill = true;
@@ -158,6 +159,7 @@ public class ServiceTests : GameTest
             Assert.Equal(i, Weapon(EWeapon.Knife).adsWatchedCount);
         }
         Assert.True(Weapon(EWeapon.Knife).IsHave);
+        Assert.True(title.isPlaying);
         Launch();
         Assert.True(Weapon(EWeapon.Knife).IsHave);
     }
