@@ -22,6 +22,11 @@ public class WeaponTests : GameTest
     void Enter(int stage, params EWeapon[] equip)
     {
         Launch();
+        Play(stage, equip);
+    }
+
+    static void Play(int stage, params EWeapon[] equip)
+    {
         Data.isTutorialPlaying = false;
         Data.bestStage = stage;
         EWeapon[] slots = equip.Concat(new[] { EWeapon.NONE, EWeapon.NONE, EWeapon.NONE }).ToArray();
@@ -106,8 +111,7 @@ public class WeaponTests : GameTest
         Launch();
         Data.myItem = EWeapon.Wing;
         Data.itemDurabilityTime = 10;
-        PlayerInfo.Instance.SaveData();
-        Enter(1);
+        Play(1);
         Assert.NotNull(Ball.GetComponent<Weapon_Wing>());
         for (int shot = 1; shot <= 9; shot++)
         {
@@ -144,5 +148,179 @@ public class WeaponTests : GameTest
         Assert.Equal(at, Ball.transform.position);
         Assert.True(Named("EnemyTurn").activeSelf);
         NextTurn();
+    }
+
+    // the ball's damage: the player's attack and the selected weapon's, raised by the royal percent of the three equipped
+    // weapons, then ±20 %; an enemy's Hit adds that royal percent once more
+    [Fact]
+    public void DamageAddsTheWeaponsAttackAndTheRoyalPercent()
+    {
+        Launch();
+        Weapon(EWeapon.Explosion).level = 20;
+        Weapon(EWeapon.Knife).level = 10;
+        Play(1, EWeapon.Explosion, EWeapon.Knife);
+        Press("call SelectorWeaponSlot#Explosion Select");
+        int royal = Weapon(EWeapon.Explosion).RoyalPercent + Weapon(EWeapon.Knife).RoyalPercent;
+        Assert.Equal(35, royal);
+        int atk = Data.ATK + Weapon(EWeapon.Explosion).ATK;
+        int mid = atk + atk * royal / 100;
+        int[] rolls = Enumerable.Range(0, 400).Select(_ => Ball.MyDamage).ToArray();
+        Assert.InRange(rolls.Min(), mid * 0.8f - 1, mid * 0.9f);
+        Assert.InRange(rolls.Max(), mid * 1.1f, mid * 1.2f);
+
+        EnemyBase enemy = Enemies[0];
+        int hp = enemy.myHp;
+        enemy.Hit(100);
+        Assert.Equal(100 + royal, hp - enemy.myHp);
+    }
+
+    // a turn gives back one mana (two for the MANA_MANY hero), never past ten
+    [Theory]
+    [InlineData(ECharacter.MANA_MANY, EWeapon.Meteor, 8)]
+    [InlineData(ECharacter.NORMAL, EWeapon.NONE, 10)]
+    public void ATurnGivesManaBackUpToTen(ECharacter hero, EWeapon weapon, int mana)
+    {
+        Launch();
+        Data.mySelectSkin = hero;
+        Hero(hero).IsHave = true;
+        Play(1, weapon);
+        if (weapon != EWeapon.NONE) Press("call SelectorWeaponSlot#" + weapon + " Select");
+        Press("drag 0 -300");
+        NextTurn();
+        Assert.Equal(mana, Mana);
+    }
+
+    // counts the ball's hits on enemies during its shot, and the biggest jump it makes in one step
+    class Probe : MonoBehaviour
+    {
+        public int contacts;
+        public float jump;
+        Vector3 last;
+
+        void OnCollisionEnter2D(Collision2D col)
+        {
+            if (col.gameObject.tag == "Enemy" && !Ball.isStop && GameLogic.Instance.isPlayerTurn) contacts++;
+        }
+
+        void FixedUpdate()
+        {
+            jump = Mathf.Max(jump, Mathf.Abs(transform.position.x - last.x));
+            last = transform.position;
+        }
+
+        public void Clear()
+        {
+            contacts = 0;
+            jump = 0f;
+            last = transform.position;
+        }
+    }
+
+    // Each weapon in turn on the ball, fired from the same spot at the same three enemies: the enemy above the ball is struck.
+    [Fact]
+    public void EveryWeaponHasItsEffectOnTheBoard()
+    {
+        Enter(1);
+        Probe probe = Ball.gameObject.AddComponent<Probe>();
+        foreach (EWeapon w in Enum.GetValues(typeof(EWeapon)))
+        {
+            if (w == EWeapon.NONE || w == EWeapon.END) continue;
+            EnemyBase[] enemies = Enemies;
+            for (int i = 0; i < 3; i++)
+            {
+                enemies[i].transform.position = new Vector3(i * 1.6f - 1.6f, 2.2f, 0f);
+                enemies[i].SetHp(5000);
+            }
+            EnemyBase struck = enemies[0];
+            Ball.transform.position = new Vector3(-1.5f, -2.4f, 0f);
+            Ball.SetBeforeHp(100, 200);
+            GameLogic.Instance.manaCostnow = 10;
+            Ball.TryAddWeapon(w);
+            Ball.nowSelectWeapon = w;
+            Press("wait 0.1");
+            probe.Clear();
+
+            string output = Press(w == EWeapon.Teleport ? "drag 300 -100" : w == EWeapon.Tank_Misiile ? "drag 0 -130" : "drag 0 -300");
+            bool held = GameLogic.Instance.enemyTurnDelay;
+            output += NextTurn(() => Ball.isStop && !GameLogic.Instance.enemyTurnDelay);
+            int n = probe.contacts, hits = Texts(output, "DamageText") + Texts(output, "CriticalText"), hp = struck.myHp;
+            string seen = w + ": " + n + " contacts, " + hits + " hits";
+            Assert.True(hits > 0, seen);
+            switch (w)
+            {
+                case EWeapon.Explosion:
+                case EWeapon.BloodSucking:
+                case EWeapon.Fan:
+                    Assert.True(n > 0 && hits == 2 * n, seen);
+                    break;
+                case EWeapon.Lightning:
+                case EWeapon.Trident:
+                    Assert.True(n > 0 && hits == 3 * n, seen);
+                    break;
+                case EWeapon.Knife:
+                case EWeapon.Ball:
+                case EWeapon.Lighter:
+                case EWeapon.Giant:
+                case EWeapon.Reflect:
+                    Assert.True(n > 0 && hits == n, seen);
+                    break;
+                case EWeapon.OnePunch:
+                    Assert.True(n > 0 && hits == n + 1, seen);
+                    break;
+                case EWeapon.Meteor:
+                    Assert.True(held && hits == n + 3, seen);
+                    break;
+                case EWeapon.Triforce:
+                    Assert.True(hits > n, seen);
+                    break;
+                case EWeapon.Tank_Laser:
+                case EWeapon.Tank_Misiile:
+                    Assert.True(held && n == 0, seen);
+                    Assert.Equal(new Vector3(-1.5f, -2.4f, 0f), Ball.transform.position);
+                    break;
+                case EWeapon.Teleport:
+                    Assert.True(probe.jump > 5f, seen);
+                    break;
+                case EWeapon.Push:
+                    Assert.True(n > 0 && struck.transform.position.y > 2.9f, seen);
+                    break;
+            }
+            switch (w)
+            {
+                case EWeapon.Giant:
+                    Assert.Equal(1.5f, Ball.transform.localScale.x, 2);
+                    break;
+                case EWeapon.Reflect:
+                    Assert.True(Ball.isReflectMode);
+                    break;
+                case EWeapon.Wing:
+                    Assert.Equal(0.5f, Ball.rigidbody2D.drag);
+                    break;
+                case EWeapon.BloodSucking:
+                    Assert.True(Ball.myHp > 100);
+                    break;
+                case EWeapon.Fan:
+                    Assert.NotEqual(Quaternion.identity, Ball.modelTrans.GetComponentInChildren<RotateZ>().transform.localRotation);
+                    break;
+                case EWeapon.Poop:
+                    Assert.True(GameManager.Instance.poopParticle.particleCount > 0);
+                    Assert.True(struck.transform.Find("ice").gameObject.activeSelf);
+                    break;
+                case EWeapon.Twins:
+                    Assert.True(GameLogic.Instance.isPlayerTurn);
+                    Assert.Equal(9, Mana);
+                    Press("drag 0 -300");
+                    Assert.Equal(9, Mana);
+                    break;
+            }
+            NextTurn();
+            if (w == EWeapon.Lighter) Assert.True(struck.myHp < hp);
+            Ball.TryRemoveWeapon(w);
+            Ball.nowSelectWeapon = EWeapon.NONE;
+        }
+        Press("wait 0.1");
+        Assert.Equal(1f, Ball.transform.localScale.x);
+        Assert.False(Ball.isReflectMode);
+        Assert.Empty(Ball.GetComponents<WeaponBase>());
     }
 }
