@@ -117,6 +117,17 @@ namespace Example
             return go;
         }
 
+        // The arrows at the screen's edge pointing at the enemies out of sight; the enemies that spawn others add theirs.
+        public static void PositionHelper(Transform canvas)
+        {
+            EnemiesPositionHelper helper = UI("EnemiesPositionHelper", canvas).AddComponent<EnemiesPositionHelper>();
+            GameObject arrow = Kit.Prefab("EnemyArrow");
+            Add<RectTransform>(arrow);
+            arrow.AddComponent<UnityEngine.UI.Image>();
+            Set(helper, "uiCanvas", canvas.GetComponent<Canvas>());
+            Set(helper, "uiSrc", arrow);
+        }
+
         // A trigger that hurts the ball it touches, gone after a moment.
         public static GameObject Attack(string name, Vector2 size)
         {

@@ -60,6 +60,7 @@ namespace Example
             Transform root = canvas.transform;
             MainScene.Money(root);
             UIGameManager ui = UIManager(root);
+            Enemies.PositionHelper(root);
             GameManager game = board.AddComponent<GameManager>();
             Set(game, "cameraTrans", cam.transform);
             Set(game, "cameraFollow", follow);

@@ -13,7 +13,7 @@ public class MyData
     public int lastSelectStageNum;
     public int newBestSelect;
     public StageMode selectedStageMode = StageMode.Normal;
-    public EEnemy selectedBoss;
+    public EEnemy selectedBoss = EEnemy.Protein;
 
     public EWeapon myFirstWeapon = EWeapon.NONE;
     public EWeapon mySecondWeapon = EWeapon.NONE;

@@ -131,6 +131,8 @@ public class EnemyLurker : EnemyBase
         if((int)extraList[0] == 0)
         {
             isMoveTurn = true;
+            isInvisible = true;
+            collider2D.enabled = false;
             if(bodyAnim)
             {
                 bodyAnim.Play("Hide", 0, 1);

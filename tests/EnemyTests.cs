@@ -1,0 +1,153 @@
+// The enemies' turns and the boss stages, played through the host's game scene.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[Collection("Game")]
+public class EnemyTests : GameTest
+{
+    static EnemyBase[] Enemies => Object.FindObjectsOfType<EnemyBase>();
+
+    static T Enemy<T>() where T : EnemyBase => Object.FindObjectOfType<T>();
+
+    static bool Ended => GameLogic.Instance.isGameClear || GameManager.Instance.isGameOver;
+
+    // A fresh stage from the menu: normal stage n, or the boss of the popup.
+    void Enter(int stage, string boss = null)
+    {
+        Data.isGamePlaying = false;
+        Data.bestStage = 20;
+        UnityEngine.Random.InitState(stage);
+        if (boss != null)
+        {
+            Press("call UIMainManager OpenBossPopup");
+            Press("call BossStageSlot#" + boss + " Enter");
+        }
+        else
+        {
+            PlayerInfo.Instance.stageSelect = stage;
+            Press("call UIMainManager GameStart");
+        }
+        Assert.Equal("gameScene", SceneManager.GetActiveScene().name);
+    }
+
+    // Fires straight up, runs the loop until the ball stops and the enemies' turn hands back to the player.
+    // Returns the enemies that took that turn.
+    static List<EEnemy> PlayTurn()
+    {
+        Press("wait 1");
+        Press("drag 0 -300");
+        for (int i = 0; i < 40 && GameLogic.Instance.isPlayerTurn && !Ended; i++) Press("wait 0.5");
+        var acting = Enemies.Select(e => e.myType).ToList();
+        for (int i = 0; i < 30 && !GameLogic.Instance.isPlayerTurn && !Ended; i++) Press("wait 1");
+        Assert.True(GameLogic.Instance.isPlayerTurn || Ended, "the enemies' turn never ended: " + string.Join(", ", acting));
+        return acting;
+    }
+
+    [Fact]
+    public void EveryEnemyClassTakesATurnThatEnds()
+    {
+        Launch();
+        var seen = new HashSet<EEnemy>();
+        int normal = StageDataManager.Instance.stageDataList.Count;
+        for (int stage = 1; stage <= normal + 3; stage++)
+        {
+            Enter(stage, stage > normal ? EnemyDataManager.Instance.bossList[stage - normal - 1].enemyId.ToString() : null);
+            seen.UnionWith(PlayTurn());
+            Press("call UIGameManager GoMain");
+        }
+        Assert.Equal(Enum.GetValues(typeof(EEnemy)).Cast<EEnemy>(), seen.OrderBy(e => e));
+    }
+
+    [Fact]
+    public void ABossStageOpensWithItsBannerAndMusic_SavnockRaisesTombstones()
+    {
+        Launch();
+        Enter(3, "Savnock");
+        Assert.True(Named("bossName").activeSelf);
+        Assert.Equal("SAVNOCK", TextOf("StageText"));
+        Assert.Equal("Tomorrowville", ((AudioSource)Kit.Get(BGMManager.Instance, "audioSource")).clip.name);
+        Press("wait 3");
+        Assert.False(Named("bossName").activeSelf);
+
+        int tombstones = PlayTurn().Count(e => e == EEnemy.Tombstone);
+        Assert.Equal(tombstones + 6, Enemies.Count(e => e.myType == EEnemy.Tombstone));
+        PlayTurn();
+    }
+
+    [Fact]
+    public void ClearingABossShowsTheClearPopupAndPaysItsRewards()
+    {
+        Launch();
+        Enter(1, "Protein");
+        int coin = Data.coin, ruby = Data.ruby;
+        foreach (EnemyBase e in Enemies) e.Hit(1000000);
+        Press("wait 4");
+        Assert.True(Named("BossClearObj").activeSelf);
+        Assert.Equal("+10,000", TextOf("rewardCoinText"));
+        Assert.Equal(coin + 10000, (int)Data.coin);
+        Assert.Equal(ruby + 30, (int)Data.ruby);
+        Assert.False(Data.isGamePlaying);
+        Press("call UIGameManager GoMain");
+        Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ABossCoolTimeBlocksReEntryUntilItRunsOut()
+    {
+        Launch();
+        Enter(2, "Gunslinger");
+        Press("call UIGameManager GoMain");
+        Press("call UIMainManager OpenBossPopup");
+        Assert.Contains("can be pressed now", Host.Run("call BossStageSlot#Gunslinger Enter"));
+
+        CoolTimeManager.AddCooltimeSecondFromNow("Gunslinger", 0);
+        Press("wait 0.1");
+        BossStageSlot slot = Object.FindObjectsOfType<BossStageSlot>().Single(s => s.myEnemyData.enemyId == EEnemy.Gunslinger);
+        Assert.Equal("ENTER", ((Text)Kit.Get(slot, "leftTimeText")).text);
+        Data.isGamePlaying = false;
+        Press("call BossStageSlot#Gunslinger Enter");
+        Assert.Equal(EEnemy.Gunslinger, Enemies.Single(e => e.myType >= EEnemy.Protein).myType);
+    }
+
+    [Fact]
+    public void TheBossDemoOpensWithEnemiesThatNeverAct()
+    {
+        Launch();
+        Press("call UIMainManager GameGoVideo");
+        Assert.Equal("videoScene", SceneManager.GetActiveScene().name);
+        Vector3[] before = Enemies.Select(e => e.transform.position).OrderBy(p => p.x).ToArray();
+        Assert.Equal(3, before.Length);
+        PlayTurn();
+        PlayTurn();
+        Assert.Equal(before, Enemies.Select(e => e.transform.position).OrderBy(p => p.x));
+    }
+
+    [Fact]
+    public void ExtraDataComesBackOnResume_AHiddenLurkerStaysHidden()
+    {
+        Launch();
+        Enter(10);
+        PlayTurn();
+        EnemyLurker lurker = Enemy<EnemyLurker>();
+        Assert.True((bool)Kit.Get(lurker, "isInvisible"));
+        Assert.False((bool)Kit.Get(Enemy<EnemySpider>(), "isMoveTurn"));
+        Vector3 at = lurker.transform.position;
+
+        Launch();
+        Press("wait 1");
+        lurker = Enemy<EnemyLurker>();
+        Assert.Equal(at, lurker.transform.position);
+        Assert.False(lurker.collider2D.enabled);
+        Assert.False(lurker.Hit(10));
+        Assert.Equal(lurker.myHpMax, lurker.myHp);
+        Assert.False((bool)Kit.Get(Enemy<EnemySpider>(), "isMoveTurn"));
+        Assert.Equal(EnemySpider.SpiderPos.TOP, Enemy<EnemySpider>().nowPosition);
+    }
+}
