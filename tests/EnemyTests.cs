@@ -65,6 +65,22 @@ public class EnemyTests : GameTest
         Assert.Equal(Enum.GetValues(typeof(EEnemy)).Cast<EEnemy>(), seen.OrderBy(e => e));
     }
 
+    // the stand-in pushes no resting body: the ball lying on an UpAndDown's way stops it, and its turn ends there
+    [Fact]
+    public void AnUpAndDownBlockedByTheBallEndsItsTurn()
+    {
+        Launch();
+        Enter(8);
+        Press("wait 1");
+        GameLogic.Instance.player[0].transform.position = new Vector3(-2.4f, 2f, 0f);
+        GameLogic.Instance.CallPlayerTurnOver();
+        for (int i = 0; i < 20 && !GameLogic.Instance.isPlayerTurn; i++) Press("wait 1");
+        Assert.True(GameLogic.Instance.isPlayerTurn);
+        float[] ys = Enemies.Where(e => e.myType == EEnemy.UpAndDown).Select(e => e.transform.position.y).OrderBy(y => y).ToArray();
+        Assert.Equal(1.4f, ys[0], 1);
+        Assert.InRange(ys[1], 2.6f, 2.99f);
+    }
+
     [Fact]
     public void ABossStageOpensWithItsBannerAndMusic_SavnockRaisesTombstones()
     {

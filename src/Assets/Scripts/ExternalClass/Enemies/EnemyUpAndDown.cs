@@ -140,6 +140,9 @@ public class EnemyUpAndDown : EnemyBase
     protected override void CollisionAction(Collision2D other)
     {
         HitPlayer(other, MyDamage);
+        StopAllCoroutines();
+        rigidbody2D.velocity = Vector2.zero;
+        ActionOver();
     }
     #endregion
 }
