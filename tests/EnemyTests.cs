@@ -43,7 +43,7 @@ public class EnemyTests : GameTest
     {
         Press("wait 1");
         Press("drag 0 -300");
-        for (int i = 0; i < 40 && GameLogic.Instance.isPlayerTurn && !Ended; i++) Press("wait 0.5");
+        for (int i = 0; i < 40 && GameLogic.Instance.isPlayerTurn && !Ended; i++) Press(Named("NewItemPopup").activeSelf ? "call NewItemPopup Close" : "wait 0.5");
         var acting = Enemies.Select(e => e.myType).ToList();
         for (int i = 0; i < 30 && !GameLogic.Instance.isPlayerTurn && !Ended; i++) Press("wait 1");
         Assert.True(GameLogic.Instance.isPlayerTurn || Ended, "the enemies' turn never ended: " + string.Join(", ", acting));

@@ -117,12 +117,14 @@ namespace Example
             Kit.Activate(root);
         }
 
-        // A box the ball breaks to find an item.
+        // A box the ball breaks to find an item; the enemies pass over it.
         static GameObject ItemBox()
         {
             GameObject box = Kit.Prefab("ItemBox", true);
             box.AddComponent<SpriteRenderer>();
-            box.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
+            BoxCollider2D col = box.AddComponent<BoxCollider2D>();
+            col.size = new Vector2(0.6f, 0.6f);
+            col.isTrigger = true;
             box.AddComponent<MapObject>().myId = EMapObject.ItemBox;
             return box;
         }

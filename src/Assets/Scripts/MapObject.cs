@@ -5,7 +5,7 @@ public class MapObject : MonoBehaviour
 {
     public EMapObject myId;
 
-    private void OnCollisionEnter2D(Collision2D col)
+    private void OnTriggerEnter2D(Collider2D col)
     {
         if (myId != EMapObject.ItemBox || col.gameObject.GetComponent<BallBase>() == null || !GameLogic.Instance.isPlayerTurn)
             return;
