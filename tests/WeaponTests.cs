@@ -150,6 +150,28 @@ public class WeaponTests : GameTest
         NextTurn();
     }
 
+    // at the end of the player's shot, STOPBOMB blows up where the ball lies and NURSE heals it; the tank keeps the ball still
+    [Theory]
+    [InlineData(ECharacter.STOPBOMB)]
+    [InlineData(ECharacter.NURSE)]
+    public void AHerosEffectComesAtTheEndOfTheShot(ECharacter hero)
+    {
+        Launch();
+        Data.mySelectSkin = hero;
+        Hero(hero).IsHave = true;
+        Play(1, EWeapon.Tank_Laser);
+        Press("call SelectorWeaponSlot#Tank_Laser Select");
+        EnemyBase near = Enemies[0];
+        near.transform.position = Ball.transform.position + new Vector3(-0.8f, 0f, 0f);
+        Ball.SetBeforeHp(Ball.myHpMax / 2, Ball.myHpMax);
+        Press("drag 0 -300");
+        int hp = near.myHp, ballHp = Ball.myHp;
+        NextTurn(() => !GameLogic.Instance.enemyTurnDelay);
+        Press("wait 0.3");
+        Assert.Equal(hero == ECharacter.STOPBOMB, near.myHp < hp);
+        Assert.Equal(hero == ECharacter.NURSE ? ballHp + Ball.myHpMax / 10 : ballHp, Ball.myHp);
+    }
+
     // the ball's damage: the player's attack and the selected weapon's, raised by the royal percent of the three equipped
     // weapons, then ±20 %; an enemy's Hit adds that royal percent once more
     [Fact]
