@@ -5,8 +5,6 @@ public class Weapon_Triforce : WeaponBase
     public override void Fire(float strength, Vector3 normalVec, Vector3 controlVec)
     {
         GameObject triforcePrefab = Resources.Load<GameObject>("Triforce");
-        if (triforcePrefab == null)
-            return;
 
         int count = 1 + myData.grade;
         int damage = this.damage;

@@ -129,7 +129,7 @@ namespace Example
         }
 
         // A trigger that hurts the ball it touches, gone after a moment.
-        public static GameObject Attack(string name, Vector2 size)
+        static GameObject Attack(string name, Vector2 size)
         {
             GameObject go = Kit.Prefab(name, true);
             BoxCollider2D box = go.AddComponent<BoxCollider2D>();
@@ -210,7 +210,8 @@ namespace Example
             return box;
         }
 
-        static GameObject Fx(string name)
+        // a particle that plays where it is made, then goes
+        public static GameObject Fx(string name)
         {
             GameObject go = Named(name);
             if (go) return go;

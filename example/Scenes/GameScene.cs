@@ -69,7 +69,7 @@ namespace Example
             Set(game, "holeObj", Obj("Hole", board.transform, false));
             foreach (string src in new[] { "perfectParticleSrc", "hitParticleSrc", "iceGenerateParticleSrc", "explosionParticleSrc", "onepunchSrc",
                 "playerDestroyParticleGreenSrc", "playerDestroyParticleRedSrc", "playerDestroyParticleYellowSrc" })
-                Set(game, src, Effect(src));
+                Set(game, src, Enemies.Fx(src));
             Blanks(game, "messageSrc");
             foreach (GameObject go in (GameObject[])Get(game, "clearNextObjs")) go.SetActive(false);
             MainScene.GetDirectionObject(root);
@@ -103,15 +103,6 @@ namespace Example
             HpSpriteBar bar = go.AddComponent<HpSpriteBar>();
             Blanks(bar);
             ((SpriteRenderer)Get(bar, "bottomSprite")).size = ((SpriteRenderer)Get(bar, "topSprite")).size = new Vector2(0.8f, 0.1f);
-            return go;
-        }
-
-        // a particle that plays where it is made, then goes
-        static GameObject Effect(string name)
-        {
-            GameObject go = Prefab(name);
-            go.AddComponent<ParticleSystem>();
-            go.AddComponent<AutoDestroy>().duration = 1f;
             return go;
         }
 
