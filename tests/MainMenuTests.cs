@@ -311,11 +311,18 @@ public class MainMenuTests : GameTest
         Press("call StageSlot#1 Enter");
         Assert.Equal("gameScene", Scene);
 
-        // what GameLogic.GameClear does for a tutorial player when the first stage is cleared
-        Data.isTutorialGoWeapon = true;
-        PlayerInfo.Instance.SaveData();
-        Weapon(EWeapon.Explosion).IsHave = true;
-        InventoryManager.Instance.SaveData();
+        // the game's steps: the shot, the enemies' turn, then on to the weapons at the clear, which gives Explosion
+        Assert.True(Named("TutorialShoot").activeSelf);
+        Press("drag 0 -300");
+        Assert.False(Named("TutorialShoot").activeSelf);
+        Press("wait 5");
+        Assert.True(Named("TutorialEnemyTurn").activeSelf);
+        Press("wait 4");
+        Assert.False(Named("TutorialEnemyTurn").activeSelf);
+        foreach (EnemyBase enemy in EnemySpawnManager.Instance.EnemiesList.ToArray()) enemy.Hit(10000);
+        Press("wait 1");
+        Assert.True(Named("TutorialGoWeapon").activeSelf);
+        Assert.True(Weapon(EWeapon.Explosion).IsHave);
 
         Press("call UIGameManager GoMain");
         Press("wait 1");
@@ -333,6 +340,15 @@ public class MainMenuTests : GameTest
         Assert.True(Named("TutorialStatus").activeSelf);
         Press("call Button#TutorialStatus OnPointerClick");
         Assert.True(Data.isTutorialStatus);
+
+        // the first stage after it points at the equipped weapon until it is selected
+        Press("call UIMainManager ChangeMain 2");
+        Press("call UIMainManager StageSetActive true");
+        Press("call StageSlot#1 Enter");
+        Assert.True(Named("TutorialUseWeapon").activeSelf);
+        Press("call SelectorWeaponSlot#Explosion Select");
+        Assert.False(Named("TutorialUseWeapon").activeSelf);
+        Assert.False(Data.isTutorialUseWeapon);
 
         Launch();
         Assert.False(TutorialManager.Instance.gameObject.activeSelf);

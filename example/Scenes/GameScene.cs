@@ -75,6 +75,7 @@ namespace Example
             MainScene.GetDirectionObject(root);
             GameObject swipe = UI("SwipeTiming", root);
             Blanks(swipe.AddComponent<SwipeTiming>());
+            MainScene.Tutorial(root, "TutorialShoot", "TutorialEnemyTurn", "TutorialUnused", "TutorialGoWeapon", "TutorialUseWeapon");
 
             Activate(canvas);
             Activate(board);

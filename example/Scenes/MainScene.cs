@@ -29,7 +29,8 @@ namespace Example
             Transform root = canvas.transform;
 
             Money(root);
-            GameObject tutorial = Tutorial(root);
+            GameObject tutorial = Tutorial(root, "TutorialStage", "TutorialStageSlot", "TutorialWeaponTab", "TutorialWeaponDrag", "TutorialStatus");
+            Button(tutorial.transform.Find("TutorialStatus").gameObject, () => UIMainManager.Instance.TutorialStatusOver());
             var tabs = new CanvasGroup[5];
             tabs[0] = Tab(root, "StatusTab", StatusTab);
             tabs[1] = Tab(root, "WeaponTab", WeaponTab);
@@ -136,13 +137,13 @@ namespace Example
             Set(direction, "goldTargetTrans", Named("Coin").transform);
         }
 
-        static GameObject Tutorial(Transform root)
+        // the black image and one blank pointer a step, the first one up: the menu's and the game's tutorial
+        public static GameObject Tutorial(Transform root, params string[] steps)
         {
             GameObject go = UI("TutorialManager", root, typeof(CanvasGroup));
             TutorialManager tutorial = go.AddComponent<TutorialManager>();
             Set(tutorial, "blackImage", UI("TutorialBlack", go.transform, typeof(Image)).GetComponent<Image>());
             Set(tutorial, "canvasGroup", go.GetComponent<CanvasGroup>());
-            string[] steps = { "TutorialStage", "TutorialStageSlot", "TutorialWeaponTab", "TutorialWeaponDrag", "TutorialStatus" };
             var objs = new GameObject[steps.Length];
             for (int i = 0; i < steps.Length; i++)
             {
@@ -150,7 +151,6 @@ namespace Example
                 Blanks(objs[i].AddComponent<TutorialTarget>());
                 objs[i].SetActive(i == 0);
             }
-            Button(objs[4], () => UIMainManager.Instance.TutorialStatusOver());
             Set(tutorial, "tutorialObjs", objs);
             return go;
         }
