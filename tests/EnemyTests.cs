@@ -95,6 +95,44 @@ public class EnemyTests : GameTest
         int tombstones = PlayTurn().Count(e => e == EEnemy.Tombstone);
         Assert.Equal(tombstones + 6, Enemies.Count(e => e.myType == EEnemy.Tombstone));
         PlayTurn();
+
+        // the sickles fly out and come back in 1.7 s: the throw ends only then
+        int over = (int)Kit.Get(GameLogic.Instance, "enemyTurnOverCount");
+        Enemy<EnemySavnock>().StartCoroutine("SickleThrow");
+        Press("wait 1.5");
+        Assert.Equal(over, (int)Kit.Get(GameLogic.Instance, "enemyTurnOverCount"));
+        Press("wait 0.5");
+        Assert.Equal(over + 1, (int)Kit.Get(GameLogic.Instance, "enemyTurnOverCount"));
+    }
+
+    // a spider running into the ball stops where it is, on the edge it reached, and ends its turn once
+    [Theory]
+    [InlineData(10, typeof(EnemySpider))]
+    [InlineData(9, typeof(EnemySpiderMine))]
+    public void ASpiderRunningIntoTheBallStopsThere(int stage, Type type)
+    {
+        Launch();
+        Enter(stage);
+        Press("wait 1");
+        var spider = (EnemyBase)Object.FindObjectOfType(type);
+        if (spider is EnemySpider) Kit.Set(spider, "isMoveTurn", false);
+        BallBase ball = GameLogic.Instance.player[0];
+        GameLogic.Instance.CallPlayerTurnOver();
+        for (int i = 0; i < 100 && spider.rigidbody2D.velocity == Vector2.zero; i++) Press("wait 0.05");
+        ball.transform.position = spider.transform.position + (Vector3)spider.rigidbody2D.velocity.normalized * 0.8f;
+        Press("wait 0.3");
+        Vector3 at = spider.transform.position;
+        Assert.Equal(Vector2.zero, spider.rigidbody2D.velocity);
+        Press("wait 1");
+        Assert.Equal(at, spider.transform.position);
+        if (spider is EnemySpider s)
+        {
+            float[] gaps = { 3.4f - at.y, at.y + 2.683f, at.x + 4.66f, 4.66f - at.x };
+            var edges = new[] { EnemySpider.SpiderPos.TOP, EnemySpider.SpiderPos.BOTTOM, EnemySpider.SpiderPos.LEFT, EnemySpider.SpiderPos.RIGHT };
+            Assert.Equal(edges[Array.IndexOf(gaps, gaps.Min())], s.nowPosition);
+        }
+        for (int i = 0; i < 30 && !GameLogic.Instance.isPlayerTurn; i++) Press("wait 1");
+        Assert.True(GameLogic.Instance.isPlayerTurn);
     }
 
     [Fact]
@@ -102,6 +140,8 @@ public class EnemyTests : GameTest
     {
         Launch();
         Enter(1, "Protein");
+        PlayTurn();
+        Assert.Equal("Idle", Kit.Get(Enemy<EnemyProtein>(), "state").ToString());
         int coin = Data.coin, ruby = Data.ruby;
         foreach (EnemyBase e in Enemies) e.Hit(1000000);
         Press("wait 4");

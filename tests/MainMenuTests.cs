@@ -211,6 +211,23 @@ public class MainMenuTests : GameTest
         Assert.Equal(2, (int)Data.playerLevel);
     }
 
+    // a tap on another weapon while the detail is open changes nothing: closing puts the shown weapon back in its slot
+    [Fact]
+    public void WeaponDetailShowsAnEquippedWeaponAndPutsItBack()
+    {
+        Launch();
+        Data.myFirstWeapon = EWeapon.Explosion;
+        Data.mySecondWeapon = EWeapon.Knife;
+        Press("call UIMainManager ChangeMain 3");
+        Press("call Button#HeroWeapon1 OnPointerClick");
+        Assert.Equal(Named("WeaponDetailPivot").transform, Named("HeroWeaponSlot1").transform.parent);
+        Press("call Button#HeroWeapon2 OnPointerClick");
+        Press("call Button#WeaponDetailClose OnPointerClick");
+        Assert.False(Named("WeaponDetail").activeSelf);
+        Assert.Equal(Named("HeroWeapon1").transform, Named("HeroWeaponSlot1").transform.parent);
+        Assert.Equal(Vector3.one, Named("HeroWeaponSlot1").transform.localScale);
+    }
+
     [Fact]
     public void ChangeTheHeroFromTheList()
     {
@@ -221,6 +238,7 @@ public class MainMenuTests : GameTest
         Press("call ChangeCharSlot#CRITICAL EquipThisSlot");
         Assert.Equal(ECharacter.CRITICAL, Data.mySelectSkin);
         Assert.False(Named("ChangeCharacterList").activeSelf);
+        Assert.Equal(Named("HeroTab").transform, Named("SelectedHero").transform.parent);
         Assert.Equal("Sniper", Field<Text>(Field<CharacterInfo>(SelectCharacter.Instance, "mainSelectedCharacterInfo"), "nameText").text);
 
         Launch();
@@ -380,6 +398,20 @@ public class MainMenuTests : GameTest
         Assert.Equal(0, (int)Data.ruby);
         Assert.False(Data.isRemoveADS);
         Assert.False(Named("InAppLoading").activeSelf);
+    }
+
+    // two tabs tapped before the panels' fade ends: the last one is the only panel left
+    [Fact]
+    public void StoreTabsShowTheLastTappedPanel()
+    {
+        Launch();
+        Press("call UIMainManager ChangeMain 4");
+        UI_Store.Instance.OnPanelNum(1);
+        UI_Store.Instance.OnPanelNum(2);
+        Press("wait 1");
+        CanvasGroup[] panels = Field<CanvasGroup[]>(UI_Store.Instance, "panelGroups");
+        Assert.Equal(new[] { panels[2] }, panels.Where(p => p.gameObject.activeSelf));
+        Assert.Equal(1f, panels[2].alpha);
     }
 
     [Fact]

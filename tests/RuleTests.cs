@@ -36,7 +36,7 @@ public class RuleTests : GameTest
     [Theory]
     [InlineData(EWeapon.Explosion, 15, 15)]
     [InlineData(EWeapon.Explosion, 60, 105)]
-    [InlineData(EWeapon.Explosion, 61, 110)]
+    [InlineData(EWeapon.Explosion, 61, 108)]
     [InlineData(EWeapon.NONE, 20, 0)]
     public void RoyalPercentGrowsFasterPastEachEvolutionLevel(EWeapon id, int level, int percent)
     {

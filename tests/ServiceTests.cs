@@ -149,7 +149,14 @@ public class ServiceTests : GameTest
         Assert.Equal(0, Weapon(EWeapon.Knife).adsWatchedCount);
         AudioSource title = Named("UIMainManager").GetComponents<AudioSource>()[0];
         Assert.False(title.isPlaying);
-        Assert.Equal(0f, BGMManager.Instance.masterVolume);
+        Assert.Equal(0.2f, BGMManager.Instance.masterVolume);
+
+        // a video closed before its end: no reward comes, and the music is back after six seconds
+        BGMManager.Instance.masterVolume = 0f;
+        Press("call ADManager RewardedVideoAdClosedEvent");
+        Press("wait 7");
+        Assert.Equal(0.2f, BGMManager.Instance.masterVolume);
+        Assert.Equal(0, Weapon(EWeapon.Knife).adsWatchedCount);
 
         IronSource.TestFill = true;
         for (int i = 1; i <= 3; i++)

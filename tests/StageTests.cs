@@ -108,6 +108,24 @@ public class StageTests : GameTest
         return Host.Run("wait 0.1");
     }
 
+    // a heal runs over a few frames: a hit taken meanwhile is kept, by the ball and by an enemy
+    [Fact]
+    public void AHitTakenWhileAHealRunsIsKept()
+    {
+        Enter();
+        Ball.SetBeforeHp(20, 50);
+        Ball.AddHeal(10);
+        EnemyBase enemy = Enemies[0];
+        enemy.SetBeforeHp(10, 30);
+        enemy.Heal(10);
+        Press("wait 0.05");
+        Ball.HitMe(5);
+        enemy.Hit(5);
+        Press("wait 1");
+        Assert.Equal(25, Ball.myHp);
+        Assert.Equal(15, enemy.myHp);
+    }
+
     [Fact]
     public void ADeadBallEndsTheGameWithTheCoinsGathered_ThenHome()
     {

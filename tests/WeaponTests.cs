@@ -150,6 +150,23 @@ public class WeaponTests : GameTest
         NextTurn();
     }
 
+    // the evolved laser pierces the enemies in its way and stops at the wall: an enemy behind the wall is not hit
+    [Fact]
+    public void ThePiercingLaserStopsAtTheWall()
+    {
+        Launch();
+        Weapon(EWeapon.Tank_Laser).grade = 2;
+        Play(1, EWeapon.Tank_Laser);
+        Press("call SelectorWeaponSlot#Tank_Laser Select");
+        EnemyBase[] enemies = Enemies;
+        enemies[0].transform.position = new Vector3(Ball.transform.position.x, 1f, 0f);
+        enemies[1].transform.position = new Vector3(Ball.transform.position.x, 5.6f, 0f);
+        Press("drag 0 -300");
+        NextTurn(() => !GameLogic.Instance.enemyTurnDelay);
+        Assert.True(enemies[0].myHp < enemies[0].myHpMax);
+        Assert.Equal(enemies[1].myHpMax, enemies[1].myHp);
+    }
+
     // at the end of the player's shot, STOPBOMB blows up where the ball lies and NURSE heals it; the tank keeps the ball still
     [Theory]
     [InlineData(ECharacter.STOPBOMB)]

@@ -216,7 +216,7 @@ public class PlayerInfo : MonoBehaviour
 
 		while(true)
 		{
-			totalTime += Time.deltaTime;
+			totalTime += Time.unscaledDeltaTime;
 			float ratio = totalTime / duration;
 			SHOWCOIN = (int)Mathf.Lerp(startCoin, myData.coin, ratio);
 			if(ratio >= 1f)
@@ -251,7 +251,7 @@ public class PlayerInfo : MonoBehaviour
 
 		while(true)
 		{
-			totalTime += Time.deltaTime;
+			totalTime += Time.unscaledDeltaTime;
 			float ratio = totalTime / duration;
 			SHOWRUBY = (int)Mathf.Lerp(startCoin, myData.ruby, ratio);
 			if(ratio >= 1f)

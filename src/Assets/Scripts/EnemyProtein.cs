@@ -103,6 +103,7 @@ public class EnemyProtein : EnemyBase
             }
             yield return wait;
         }
+        state = ProteinState.Idle;
         GameManager.Instance.CameraShakePositionLoopStop();
 
         bodyAnim.Play("Idle");

@@ -209,6 +209,7 @@ public class EnemySavnock : EnemyBase
 
 
         yield return new WaitForSeconds(1.3f);
+        yield return new WaitUntil(() => isOver);
         ActionOver();
 
     }

@@ -171,6 +171,9 @@ public class BallBase : MonoBehaviour
 
     protected virtual void OnDisable()
     {
+        TouchPad.Instance.dragAction -= Shake;
+        TouchPad.Instance.pointerUpAction -= ShakeReset;
+
         if (hpBar != null)
         {
             Destroy(hpBar.gameObject);
@@ -248,12 +251,15 @@ public class BallBase : MonoBehaviour
         float totalTime = 0f;
         float duration = 0.2f;
         int startHp = myHp;
+        int healedHp = startHp;
         while (true)
         {
             totalTime += Time.deltaTime;
             float ratio = Mathf.Clamp01(totalTime / duration);
 
-            myHp = (int)Mathf.Lerp(startHp, target, ratio);
+            int nowHp = (int)Mathf.Lerp(startHp, target, ratio);
+            myHp = Mathf.Min(myHpMax, myHp + nowHp - healedHp);
+            healedHp = nowHp;
             float hpRatio = myHp / (float)myHpMax;
             hpSpriteBar.SetFillAmount(hpRatio);
             UIGameManager.Instance.HpFillAmount(playerIndex, hpRatio, myHp, myHpMax);
@@ -684,7 +690,7 @@ public class BallBase : MonoBehaviour
             float alpha = ratio;
             if (invisibleOn)
             {
-                ratio = 1f - ratio;
+                alpha = 1f - ratio;
             }
 
             foreach (var item in srs)

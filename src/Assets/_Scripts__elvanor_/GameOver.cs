@@ -81,6 +81,9 @@ public class GameOver : MonoBehaviour
         else
         {
             bossIcon.gameObject.SetActive(false);
+            getCoinObj.SetActive(true);
+            gotCoinObj.SetActive(false);
+            gotCoinText.gameObject.SetActive(true);
             stageText.text = string.Format("关卡 : {0}", nowStage);
             getCoin = gold;
             gotCoinText.text = string.Format("+{0}", gold);

@@ -20,6 +20,7 @@ public class TankLaser : MonoBehaviour
     {
         beamEnd.gameObject.SetActive(false);
         beamEnd2.gameObject.SetActive(false);
+        line2.gameObject.SetActive(false);
         beamStart.transform.position = start;
         line.SetPosition(0, Vector3.zero);
         line.SetPosition(1, Vector3.zero);
@@ -43,7 +44,7 @@ public class TankLaser : MonoBehaviour
         line.SetPosition(0, start);
         Vector2 endPoint = Vector2.zero;
         RaycastHit2D hitWall = Physics2D.Raycast(start, dir, Mathf.Infinity, LayerMask.GetMask("Wall") );
-        var hits = Physics2D.CircleCastAll(start, 1f, dir, Mathf.Infinity, LayerMask.GetMask("Enemy","EnemySpider"));
+        var hits = Physics2D.CircleCastAll(start, 1f, dir, hitWall.collider != null ? hitWall.distance : Mathf.Infinity, LayerMask.GetMask("Enemy","EnemySpider"));
         foreach(var hit in hits)
         {
             EnemyBase tP = (EnemyBase)(hit.transform.GetComponent<EnemyBase>());

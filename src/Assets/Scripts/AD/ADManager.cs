@@ -243,6 +243,7 @@ public class ADManager : MonoBehaviour
     void InterstitialAdShowFailedEvent(IronSourceError error)
     {
         Debug.Log(error);
+        BGMManager.Instance.masterVolume = 0.2f;
     }
     void InterstitialAdClickedEvent()
     {
@@ -313,6 +314,7 @@ public class ADManager : MonoBehaviour
             totaltime += Time.deltaTime;
             if(totaltime >= 6f)
             {
+                BGMManager.Instance.masterVolume = 0.2f;
                 yield break;
             }
 
@@ -346,6 +348,7 @@ public class ADManager : MonoBehaviour
     void RewardedVideoAdShowFailedEvent(IronSourceError error)
     {
         Debug.Log(error);
+        BGMManager.Instance.masterVolume = 0.2f;
     }
     #endregion
 

@@ -52,6 +52,7 @@ public class ChangeCharSlot : MonoBehaviour
         if (findThisSlot == false)
         {
             equippedObj.SetActive(false);
+            myButton.onClick.RemoveAllListeners();
             myButton.onClick.AddListener(EquipThisSlot);
         }
         else

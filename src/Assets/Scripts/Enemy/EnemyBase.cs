@@ -290,7 +290,7 @@ public class EnemyBase : MonoBehaviour
 
         isFreezeOverReserve = false;
 
-        IceObjTrans.gameObject.SetActive(false);
+        if (IceObjTrans != null) IceObjTrans.gameObject.SetActive(false);
 
         GameManager.Instance.IceBreakParticle(transform.position);
         AudioManager.Instance.PlaySFX("freeze_over");
@@ -563,6 +563,7 @@ public class EnemyBase : MonoBehaviour
     IEnumerator HpHealCoroutine(int target)
     {
         int start = myHp;
+        int healed = start;
         float totalTime = 0f;
         float duration = 0.7f;
 
@@ -572,7 +573,9 @@ public class EnemyBase : MonoBehaviour
 
             float ratio = Mathf.Clamp01(totalTime / duration);
 
-            myHp = (int)Mathf.Lerp(start, target, ratio);
+            int nowHeal = (int)Mathf.Lerp(start, target, ratio);
+            myHp = Mathf.Min(myHpMax, myHp + nowHeal - healed);
+            healed = nowHeal;
 
             if (hpSpriteBar)
             {

@@ -171,7 +171,7 @@ public class GameLogic : MonoBehaviour
                
                 player[i].rigidbody2D.velocity = Vector3.zero;
                 player[i].rigidbody2D.angularVelocity = 0;
-                player[nowTurnPlayer].transform.DORotate(Vector3.zero, 0.4f, RotateMode.FastBeyond360);
+                player[i].transform.DORotate(Vector3.zero, 0.4f, RotateMode.FastBeyond360);
                 player[i].transform.DOMove(new Vector3(0, -i * 0.5f), 0.4f);
             }
         }

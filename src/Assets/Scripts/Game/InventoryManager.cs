@@ -166,7 +166,7 @@ public class MyInventoryWeapon {
             } else if (level <= 60) {
                 percentNum = (level - 15) * 2 + 15;
             } else if(level > 60) {
-                percentNum +=( (level - 60) * 3 + (level - 15) * 2 + 15); //60이 넘어갔을 때;
+                percentNum +=( (level - 60) * 3 + (60 - 15) * 2 + 15); //60이 넘어갔을 때;
             }
             if (baseData.id == EWeapon.NONE || baseData.id == EWeapon.END) {
                 return 0;

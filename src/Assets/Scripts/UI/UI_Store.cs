@@ -119,10 +119,11 @@ public class UI_Store : MonoBehaviour
         
         if(selectedPanelGroup!= null)
         {
+            CanvasGroup prevPanelGroup = selectedPanelGroup;
             selectedPanelGroup.DOKill();
             selectedPanelGroup.DOFade(0f,0.2f).OnComplete(()=> 
             {
-                selectedPanelGroup.gameObject.SetActive(false);
+                prevPanelGroup.gameObject.SetActive(false);
             }); 
         }
 
@@ -131,6 +132,7 @@ public class UI_Store : MonoBehaviour
             panelGroups[realNum].gameObject.SetActive(true);
             panelGroups[realNum].DOKill();
             panelGroups[realNum].alpha = 0f;
+            selectedPanelGroup = panelGroups[realNum];
             panelGroups[realNum].DOFade(1f, 0.23f).OnComplete(() =>
             {
                 selectedPanelGroup = panelGroups[realNum];

@@ -40,14 +40,14 @@ public class BlinkColorSprite : MonoBehaviour
     {
         Color newColor = Color.white;
            
-        WaitForSeconds wait = new WaitForSeconds(blinkStopTime);
+        object wait = isUnScaledTime ? (object)new WaitForSecondsRealtime(blinkStopTime) : new WaitForSeconds(blinkStopTime);
 
         if (mySprite != null)
             newColor = mySprite.color;
 
         while(true)
         {
-            blinkTotalTime += Time.deltaTime;
+            blinkTotalTime += isUnScaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
 
             float ratio = Mathf.Clamp01(blinkTotalTime / blinkIntervalTime);
             Color toColor;

@@ -422,6 +422,10 @@ public class EnemySpider : EnemyBase
     {
         HitPlayer(other, MyDamage);
         StopCoroutine("MoveToTarget");
+        rigidbody2D.velocity = Vector2.zero;
+        Vector3 pos = transform.position;
+        bool side = Mathf.Min(pos.x - Left, Right - pos.x) < Mathf.Min(pos.y - Bottom, Top - pos.y);
+        nowPosition = side ? (pos.x - Left < Right - pos.x ? SpiderPos.LEFT : SpiderPos.RIGHT) : (pos.y - Bottom < Top - pos.y ? SpiderPos.BOTTOM : SpiderPos.TOP);
         ActionOver();
     }
     #endregion

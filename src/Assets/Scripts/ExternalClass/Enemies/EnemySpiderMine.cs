@@ -20,7 +20,7 @@ public class EnemySpiderMine : EnemyBase
     #region Public Method
     public override void Action()
     {
-        StartCoroutine(SetMineAndMove());
+        StartCoroutine("SetMineAndMove");
     }
     #endregion
     #region Private Method
@@ -155,7 +155,8 @@ public class EnemySpiderMine : EnemyBase
     protected override void CollisionAction(Collision2D other)
     {
         HitPlayer(other, MyDamage);
-        StopCoroutine("MoveToTarget");
+        StopCoroutine("SetMineAndMove");
+        rigidbody2D.velocity = Vector2.zero;
         ActionOver();
     }
     #endregion

@@ -16,7 +16,7 @@ public class GoFoward : MonoBehaviour
     }
     public void Fire(float speedPerSec = 5f)
     {
-        speedPerSec = 5f;
+        this.speedPerSec = speedPerSec;
         StartCoroutine(Move());
     }
 

@@ -254,6 +254,7 @@ public class WeaponSlot : MonoBehaviour
             myData.IsHave = true;
         }
         RefreshData();
+        RefreshInfo();
         InventoryManager.Instance.SaveData();
         if (GoogleAnalyticsV3.instance)
             GoogleAnalyticsV3.instance.LogEvent("광고", "무기", myData.baseData.id.ToString(), 1);

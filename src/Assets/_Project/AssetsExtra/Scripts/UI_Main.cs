@@ -124,7 +124,7 @@ public class UI_Main : MonoBehaviour
                     changeValuePerSec *= 10;
                 }
 
-                prevStage = Mathf.Min(PlayerInfo.Instance.myData.bestStage + 1, prevStage);
+                prevStage = Mathf.Min(PlayerInfo.Instance.myData.bestStage + 1, startStage + (int)total);
 
                 prevStage = Mathf.Max(1, prevStage);
 

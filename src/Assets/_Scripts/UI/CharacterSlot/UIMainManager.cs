@@ -169,12 +169,13 @@ public class UIMainManager : MonoBehaviour {
             {
                 titleAudioSource.Pause();
             });
+            shopAudioSource.DOKill();
             if (!shopAudioSource.isPlaying)
             {
                 shopAudioSource.Play();
                 shopAudioSource.volume = 0;
-                shopAudioSource.DOFade(0.3f, 0.3f);
             }
+            shopAudioSource.DOFade(0.3f, 0.3f);
         }
     }
     public void OnTitleBGM()
@@ -186,12 +187,13 @@ public class UIMainManager : MonoBehaviour {
                 shopAudioSource.Pause();
             });
 
+            titleAudioSource.DOKill();
             if (!titleAudioSource.isPlaying)
             {
                 titleAudioSource.UnPause();
                 titleAudioSource.volume = 0;
-                titleAudioSource.DOFade(0.3f, 0.3f);
             }
+            titleAudioSource.DOFade(0.3f, 0.3f);
         }
     }
 

@@ -97,6 +97,7 @@ public class SelectCharacter : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        characterTransParent = characterList[prevIndex].transform.parent;
 
         atkText.font = LanguageManager.instance.getLanguageFont();
         hpText.font = LanguageManager.instance.getLanguageFont();
@@ -255,13 +256,12 @@ public class SelectCharacter : MonoBehaviour
             return;
         }
 
-        selectedIndex = index;
-
         if (weaponDetailCanvasGroup.gameObject.activeSelf)
         {
-            selectedIndex = index;
             return;
         }
+
+        selectedIndex = index;
 
         mainSelectedWeaponDetailInfo.SetWeaponData(
             mainSelectedWeaponInfo[index].myData);
