@@ -16,19 +16,19 @@ public class Weapon_Trident : WeaponBase
     private IEnumerator Hit(EnemyBase enemy)
     {
                 WaitForSeconds wait = new WaitForSeconds(8*0.015f);
-                int count = (int)2;
+                int count = 2;
                 int damage = this.damage;
                 
                 switch(myData.grade)
                 {
                     case 0:
-                        count = (int)2;
+                        count = 2;
                         break;
                     case 1:
-                        count = (int)3;
+                        count = 3;
                         break;
                     case 2:
-                        count = (int)5;
+                        count = 5;
                         break;
 
                 }

@@ -85,7 +85,7 @@ public class TouchPad : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoint
 
         if (pointerDownAction != null)
         {
-            pointerDownAction((float)range, ControlNormalizeVector, ControlVector);
+            pointerDownAction(range, ControlNormalizeVector, ControlVector);
         }
     }
 

@@ -47,7 +47,7 @@ public class TankLaser : MonoBehaviour
         var hits = Physics2D.CircleCastAll(start, 1f, dir, hitWall.collider != null ? hitWall.distance : Mathf.Infinity, LayerMask.GetMask("Enemy","EnemySpider"));
         foreach(var hit in hits)
         {
-            EnemyBase tP = (EnemyBase)(hit.transform.GetComponent<EnemyBase>());
+            EnemyBase tP = hit.transform.GetComponent<EnemyBase>();
             if(tP != null)
             {
                 damagedList.Add(tP);
@@ -94,7 +94,7 @@ public class TankLaser : MonoBehaviour
         if (hit.collider != null)
         {
             Vector3 hitPos = hit.point;
-            EnemyBase tP = (EnemyBase)(hit.collider.GetComponent<EnemyBase>());
+            EnemyBase tP = hit.collider.GetComponent<EnemyBase>();
             if (tP != null)
             {
                 damagedList.Add(tP);
@@ -117,7 +117,7 @@ public class TankLaser : MonoBehaviour
                     line2.SetPosition(1, hitPos2);
                     beamEnd2.gameObject.SetActive(true);
                     beamEnd2.transform.position = hitPos2;
-                    EnemyBase tP2 = (EnemyBase)(hit2.collider.GetComponent<EnemyBase>());
+                    EnemyBase tP2 = hit2.collider.GetComponent<EnemyBase>();
                     if (tP2 != null)
                     {
                         damagedList.Add(tP2);

@@ -65,7 +65,7 @@ public class EnemyLurker : EnemyBase
 
         for(int i = 0; i < 6; i++)
         {
-            var spawnPos = transform.position + dir*(float)i*0.6f + dir*0.4f;
+            var spawnPos = transform.position + dir*i*0.6f + dir*0.4f;
 
             var obj = Instantiate(projectileSpikeSrc, spawnPos, Quaternion.identity);
 

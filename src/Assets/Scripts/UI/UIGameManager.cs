@@ -144,11 +144,11 @@ public class UIGameManager : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
-		if ((bool)bloodImage)
+		if (bloodImage)
 		{
 			bloodImage.gameObject.SetActive(value: false);
 		}
-		if ((bool)touchBlockObj)
+		if (touchBlockObj)
 		{
 			touchBlockObj.SetActive(value: false);
 		}
@@ -156,7 +156,7 @@ public class UIGameManager : MonoBehaviour
 		gameOverObj.SetActive(value: false);
 		TouchBlockOff();
 		BGMManager.Instance.masterVolume = 0.3f;
-		if ((bool)PlayerInfo.Instance.myData.isSoundOn)
+		if (PlayerInfo.Instance.myData.isSoundOn)
 		{
 			SoundOn();
 		}
@@ -164,7 +164,7 @@ public class UIGameManager : MonoBehaviour
 		{
 			SoundOff();
 		}
-		if ((bool)PlayerInfo.Instance.myData.isMusicOn)
+		if (PlayerInfo.Instance.myData.isMusicOn)
 		{
 			MusicOn();
 		}
@@ -179,11 +179,11 @@ public class UIGameManager : MonoBehaviour
 		sizeDelta = uiCanvasRect.sizeDelta;
 		TouchPad.Instance.pointerDownAction += CircleOff;
 		TouchPad.Instance.failAction += CircleOn;
-		if (!(bool)PlayerInfo.Instance.myData.isTutorialPlaying)
+		if (!PlayerInfo.Instance.myData.isTutorialPlaying)
 		{
 			if (TutorialManager.Instance != null)
 			{
-				if ((bool)PlayerInfo.Instance.myData.isTutorialUseWeapon)
+				if (PlayerInfo.Instance.myData.isTutorialUseWeapon)
 				{
 					if (PlayerInfo.Instance.myData.myFirstWeapon != 0 || PlayerInfo.Instance.myData.mySecondWeapon != 0 || PlayerInfo.Instance.myData.myThirdWeapon != 0)
 					{
@@ -197,7 +197,7 @@ public class UIGameManager : MonoBehaviour
 				}
 			}
 		}
-		else if ((bool)TutorialManager.Instance)
+		else if (TutorialManager.Instance)
 		{
 			TutorialManager.Instance.RaycastSetActive(false);
 			TutorialManager.Instance.SetAlpha(false);
@@ -227,7 +227,7 @@ public class UIGameManager : MonoBehaviour
 
 	public void TouchBlockOn()
 	{
-		if ((bool)touchBlockObj)
+		if (touchBlockObj)
 		{
 			touchBlockObj.SetActive(value: true);
 		}
@@ -235,7 +235,7 @@ public class UIGameManager : MonoBehaviour
 
 	public void TouchBlockOff()
 	{
-		if ((bool)touchBlockObj)
+		if (touchBlockObj)
 		{
 			touchBlockObj.SetActive(value: false);
 		}
@@ -304,9 +304,9 @@ public class UIGameManager : MonoBehaviour
 	public void BossMessage(EEnemy enemyId)
 	{
 		BossStageData bossStageData = EnemyDataManager.Instance.GetBossStageData(enemyId);
-		((TMP_Text)outlineBossNameText).text = bossStageData.name;
-		((TMP_Text)bossNameText).text = bossStageData.name;
-		((Transform)outlineBossNameRect).localScale = new Vector3(1.2f, 1f, 1f);
+		outlineBossNameText.text = bossStageData.name;
+		bossNameText.text = bossStageData.name;
+		outlineBossNameRect.localScale = new Vector3(1.2f, 1f, 1f);
 		outlineBossNameRect.anchoredPosition = new Vector3(-1600f, 500f, 0f);
 		outlineBossNameRect.gameObject.SetActive(value: true);
 		outlineBossNameRect.DOAnchorPosX(0f, 0.4f).SetDelay(0.8f).OnComplete(delegate
@@ -322,7 +322,7 @@ public class UIGameManager : MonoBehaviour
 				});
 			});
 		});
-		((Transform)bossNameRect).localScale = new Vector3(1.2f, 1f, 1f);
+		bossNameRect.localScale = new Vector3(1.2f, 1f, 1f);
 		bossNameRect.anchoredPosition = new Vector3(1600f, 500f, 0f);
 		bossNameRect.gameObject.SetActive(value: true);
 		bossNameRect.DOAnchorPosX(0f, 0.4f).SetDelay(0.8f).OnComplete(delegate
@@ -637,11 +637,11 @@ public class UIGameManager : MonoBehaviour
 	public void SoundOn()
 	{
 		PlayerInfo.Instance.SoundOn();
-		if ((bool)soundOn)
+		if (soundOn)
 		{
 			soundOn.SetActive(value: false);
 		}
-		if ((bool)soundOff)
+		if (soundOff)
 		{
 			soundOff.SetActive(value: true);
 		}
@@ -659,11 +659,11 @@ public class UIGameManager : MonoBehaviour
 	public void SoundOff()
 	{
 		PlayerInfo.Instance.SoundOff();
-		if ((bool)soundOn)
+		if (soundOn)
 		{
 			soundOn.SetActive(value: true);
 		}
-		if ((bool)soundOff)
+		if (soundOff)
 		{
 			soundOff.SetActive(value: false);
 		}
@@ -673,11 +673,11 @@ public class UIGameManager : MonoBehaviour
 	public void MusicOn()
 	{
 		PlayerInfo.Instance.MusicOn();
-		if ((bool)musicOn)
+		if (musicOn)
 		{
 			musicOn.SetActive(value: false);
 		}
-		if ((bool)musicOff)
+		if (musicOff)
 		{
 			musicOff.SetActive(value: true);
 		}
@@ -698,11 +698,11 @@ public class UIGameManager : MonoBehaviour
 	public void MusicOff()
 	{
 		PlayerInfo.Instance.MusicOff();
-		if ((bool)musicOn)
+		if (musicOn)
 		{
 			musicOn.SetActive(value: true);
 		}
-		if ((bool)musicOff)
+		if (musicOff)
 		{
 			musicOff.SetActive(value: false);
 		}
@@ -765,7 +765,7 @@ public class UIGameManager : MonoBehaviour
 
 	public void ParticleHp(Vector3 pos)
 	{
-		if ((bool)adsHpParticle)
+		if (adsHpParticle)
 		{
 			Object.Instantiate(adsHpParticle, pos, Quaternion.identity);
 		}
@@ -773,7 +773,7 @@ public class UIGameManager : MonoBehaviour
 
 	public void ParticleMp(Vector3 pos)
 	{
-		if ((bool)adsMpParticle)
+		if (adsMpParticle)
 		{
 			Object.Instantiate(adsMpParticle, pos, Quaternion.identity);
 		}

@@ -273,14 +273,14 @@ public class EnemySpider : EnemyBase
 
                 if (dist < moveSpeed * Time.fixedDeltaTime)
                 {
-                    rigidbody2D.velocity = (Vector2)(dir.normalized * moveSpeed);
+                    rigidbody2D.velocity = dir.normalized * moveSpeed;
                     yield return wait;
                     rigidbody2D.velocity = Vector2.zero;
                     break;
                 }
 
 
-                rigidbody2D.velocity = (Vector2)(dir.normalized * moveSpeed);
+                rigidbody2D.velocity = dir.normalized * moveSpeed;
                 yield return wait;
             }
 

@@ -65,7 +65,7 @@ public class EnemyUpAndDown : EnemyBase
 
             if (dist < moveSpeed * Time.fixedDeltaTime)
             {
-                rigidbody2D.velocity = (Vector2)(dir.normalized * moveSpeed);
+                rigidbody2D.velocity = dir.normalized * moveSpeed;
                 yield return wait;
                 rigidbody2D.velocity = Vector2.zero;
                 isGo = !isGo;
@@ -73,7 +73,7 @@ public class EnemyUpAndDown : EnemyBase
             }
 
 
-            rigidbody2D.velocity = (Vector2)(dir.normalized * moveSpeed);
+            rigidbody2D.velocity = dir.normalized * moveSpeed;
             yield return wait;
         }
         spriteTrans.DOLocalRotate(Vector3.zero, 0.2f);
