@@ -350,13 +350,13 @@ public class Weapon_TankMissile : WeaponBase
 
             for(int b = 0; b < noseTransList.Count; b++)
             {
-                Transform trans = noseTransList[b];
+                Transform noseTrans = noseTransList[b];
 
-                trans.DOKill();
+                noseTrans.DOKill();
 
-                trans.localPosition = Vector3.zero;
+                noseTrans.localPosition = Vector3.zero;
 
-                trans.DOLocalMoveY(0.18f, 0.1f).OnComplete(delegate () { trans.DOLocalMoveY(0, 0.25f); });
+                noseTrans.DOLocalMoveY(0.18f, 0.1f).OnComplete(delegate () { noseTrans.DOLocalMoveY(0, 0.25f); });
               
             }
 

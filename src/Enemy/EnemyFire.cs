@@ -17,8 +17,8 @@ public class EnemyFire : EnemyBase
 
         if (!CheckEnemy(Direction.DOWN, -1))
         {
-            GameObject gameObject = Instantiate(attackEffect, transform.position - new Vector3(0, myCollider2D.size.y / 2, 0), Quaternion.identity);
-            EnemyAttack enemyAttack = gameObject.GetComponent<EnemyAttack>();
+            GameObject attackObj = Instantiate(attackEffect, transform.position - new Vector3(0, myCollider2D.size.y / 2, 0), Quaternion.identity);
+            EnemyAttack enemyAttack = attackObj.GetComponent<EnemyAttack>();
             enemyAttack.damage = EnemySpawnManager.Instance.LEVEL * Random.Range(8, 13);
         }
         Invoke("AttackOver", 1f);

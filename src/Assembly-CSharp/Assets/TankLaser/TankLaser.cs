@@ -47,10 +47,10 @@ public class TankLaser : MonoBehaviour
         var hits = Physics2D.CircleCastAll(start, 1f, dir, hitWall.collider != null ? hitWall.distance : Mathf.Infinity, LayerMask.GetMask("Enemy","EnemySpider"));
         foreach(var hit in hits)
         {
-            EnemyBase tP = hit.transform.GetComponent<EnemyBase>();
-            if(tP != null)
+            EnemyBase enemy = hit.transform.GetComponent<EnemyBase>();
+            if(enemy != null)
             {
-                damagedList.Add(tP);
+                damagedList.Add(enemy);
             }
         }
         if(hitWall.collider != null)
@@ -94,10 +94,10 @@ public class TankLaser : MonoBehaviour
         if (hit.collider != null)
         {
             Vector3 hitPos = hit.point;
-            EnemyBase tP = hit.collider.GetComponent<EnemyBase>();
-            if (tP != null)
+            EnemyBase enemy = hit.collider.GetComponent<EnemyBase>();
+            if (enemy != null)
             {
-                damagedList.Add(tP);
+                damagedList.Add(enemy);
             }
             endPoint = hitPos;
             beamEnd.transform.position = endPoint;
@@ -117,10 +117,10 @@ public class TankLaser : MonoBehaviour
                     line2.SetPosition(1, hitPos2);
                     beamEnd2.gameObject.SetActive(true);
                     beamEnd2.transform.position = hitPos2;
-                    EnemyBase tP2 = hit2.collider.GetComponent<EnemyBase>();
-                    if (tP2 != null)
+                    EnemyBase enemy2 = hit2.collider.GetComponent<EnemyBase>();
+                    if (enemy2 != null)
                     {
-                        damagedList.Add(tP2);
+                        damagedList.Add(enemy2);
                     }
                     var dist2 = Vector3.Distance(endPoint, hitPos2);
                     line2.sharedMaterial.mainTextureScale = new Vector2(dist2 / textureLengthScale, 1);

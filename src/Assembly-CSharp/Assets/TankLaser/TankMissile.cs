@@ -50,12 +50,12 @@ public class TankMissile : MonoBehaviour
     }
 
     private void SpawnSplash() {
-        GameObject shieldObj;
-        if (ObjectPoolManager.TryGetNextObject("Explosion",transform.position, Quaternion.identity, out shieldObj))
+        GameObject explosionObj;
+        if (ObjectPoolManager.TryGetNextObject("Explosion",transform.position, Quaternion.identity, out explosionObj))
         {
-            shieldObj.transform.localScale = Vector3.one;
-            PlayerAttack player = shieldObj.GetComponent<PlayerAttack>();
-            player.damage = damage;
+            explosionObj.transform.localScale = Vector3.one;
+            PlayerAttack attack = explosionObj.GetComponent<PlayerAttack>();
+            attack.damage = damage;
         }
     }
 

@@ -38,9 +38,9 @@ public class BloodParticle : MonoBehaviour
         transform.position = pos;
         foreach (Transform tr in shootDir)
         {
-            GameObject temp = Instantiate(bloodSrc, transform.position, Quaternion.identity);
-            BloodParticleBall temppp = temp.GetComponent<BloodParticleBall>();
-            temppp.Fire(tr.up, 0.1f, target);
+            GameObject bloodObj = Instantiate(bloodSrc, transform.position, Quaternion.identity);
+            BloodParticleBall bloodBall = bloodObj.GetComponent<BloodParticleBall>();
+            bloodBall.Fire(tr.up, 0.1f, target);
         }
     }
 }

@@ -270,8 +270,7 @@ public class UIGameManager : MonoBehaviour
 
 	public void WeaponSelect(SelectorWeaponSlot slot)
 	{
-		SelectorWeaponSlot[] array = weaponSelectors;
-		foreach (SelectorWeaponSlot selectorWeaponSlot in array)
+		foreach (SelectorWeaponSlot selectorWeaponSlot in weaponSelectors)
 		{
 			if (!(selectorWeaponSlot == slot))
 			{
@@ -282,8 +281,7 @@ public class UIGameManager : MonoBehaviour
 
 	public void WeaponSlotCanUse(bool isActive)
 	{
-		SelectorWeaponSlot[] array = weaponSelectors;
-		foreach (SelectorWeaponSlot selectorWeaponSlot in array)
+		foreach (SelectorWeaponSlot selectorWeaponSlot in weaponSelectors)
 		{
 			if (isActive)
 			{
@@ -342,8 +340,7 @@ public class UIGameManager : MonoBehaviour
 
 	public void WeaponSelectCheck()
 	{
-		SelectorWeaponSlot[] array = weaponSelectors;
-		foreach (SelectorWeaponSlot selectorWeaponSlot in array)
+		foreach (SelectorWeaponSlot selectorWeaponSlot in weaponSelectors)
 		{
 			if (selectorWeaponSlot.myData != null)
 			{
@@ -400,30 +397,25 @@ public class UIGameManager : MonoBehaviour
 		if (!(coinTextSrc == null))
 		{
 			GameObject obj = Object.Instantiate(coinTextSrc, coinAddPivotTrans);
-			obj.GetComponent<RectTransform>();
-			MessageText component = obj.GetComponent<MessageText>();
-			component.SetText($"+{coin}");
+			obj.GetComponent<MessageText>().SetText($"+{coin}");
 		}
 	}
 
 	public void DamageText(Vector3 worldPos, int damage, EDamageType dmgType)
 	{
-		GameObject gameObject = null;
-		gameObject = dmgType switch
+		GameObject textSrc = dmgType switch
 		{
 			EDamageType.NORMAL => damageTextSrc, 
 			EDamageType.CRITICAL => criticalDamageTextSrc, 
 			_ => null, 
 		};
-		if (!(gameObject == null))
+		if (!(textSrc == null))
 		{
-			GameObject obj = Object.Instantiate(gameObject, damagePivotTrans);
-			RectTransform component = obj.GetComponent<RectTransform>();
-			Vector3 vector = Camera.main.WorldToViewportPoint(worldPos);
-			Vector2 anchoredPosition = new Vector2(uiCanvasRect.sizeDelta.x * vector.x, uiCanvasRect.sizeDelta.y * vector.y);
-			component.anchoredPosition3D = anchoredPosition;
-			MessageText component2 = obj.GetComponent<MessageText>();
-			component2.SetText(damage.ToString());
+			GameObject obj = Object.Instantiate(textSrc, damagePivotTrans);
+			RectTransform rectTrans = obj.GetComponent<RectTransform>();
+			Vector3 viewportPos = Camera.main.WorldToViewportPoint(worldPos);
+			rectTrans.anchoredPosition3D = new Vector2(uiCanvasRect.sizeDelta.x * viewportPos.x, uiCanvasRect.sizeDelta.y * viewportPos.y);
+			obj.GetComponent<MessageText>().SetText(damage.ToString());
 		}
 	}
 
@@ -448,8 +440,8 @@ public class UIGameManager : MonoBehaviour
 			if (!PlayerInfo.Instance.myData.isWatchedAds)
 			{
 				BallBase ballBase = GameLogic.Instance.player[0];
-				float num = (float)ballBase.myHp / (float)ballBase.myHpMax;
-				if (num <= 0.35f)
+				float hpRatio = (float)ballBase.myHp / (float)ballBase.myHpMax;
+				if (hpRatio <= 0.35f)
 				{
 					adsCanvasgroup.gameObject.SetActive(value: true);
 					adsCanvasgroup.alpha = 0f;
@@ -518,10 +510,7 @@ public class UIGameManager : MonoBehaviour
 		PlayerInfo.Instance.myData.hpMax = GameLogic.Instance.player[0].myHpMax;
 		PlayerInfo.Instance.myData.mana = GameLogic.Instance.manaCostnow;
 		string prevStageName = PlayerInfo.Instance.stageSelect.ToString();
-		MyData myData = PlayerInfo.Instance.myData;
-		PlayerInfo playerInfo = PlayerInfo.Instance;
-		int nextStageNum = (playerInfo.stageSelect = playerInfo.stageSelect + 1);
-		myData.lastSelectStageNum = nextStageNum;
+		PlayerInfo.Instance.myData.lastSelectStageNum = ++PlayerInfo.Instance.stageSelect;
 		string nextStageName = PlayerInfo.Instance.stageSelect.ToString();
 		PlayerInfo.Instance.SaveData();
 		FrontUI.Instance.NextStageSceneChange(0.5f, "gameScene", 0.5f, prevStageName, nextStageName);

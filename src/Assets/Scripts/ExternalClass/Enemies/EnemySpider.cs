@@ -298,9 +298,7 @@ public class EnemySpider : EnemyBase
     {
         for (int i = 0; i < shootDirs.Length; i++)
         {
-            GameObject srcPrefab = projectileSpiderSrc;
-
-            GameObject projectileObj = GameObject.Instantiate(srcPrefab, shootDirs[i].position, Quaternion.identity);
+            GameObject projectileObj = GameObject.Instantiate(projectileSpiderSrc, shootDirs[i].position, Quaternion.identity);
             EnemyAttack enemyAttack = projectileObj.GetComponent<EnemyAttack>();
             enemyAttack.damage = MyDamage;
             EnemyProjectile projectile = projectileObj.GetComponent<EnemyProjectile>();

@@ -20,16 +20,16 @@ public class EnemyUpAndDown : EnemyBase
     #region Public Method
     public override void Action()
     {
-        Vector3 dist;
+        Vector3 target;
         if (isGo)
         {
-            dist = targetPos;
+            target = targetPos;
         }
         else
         {
-            dist = myStartPos;
+            target = myStartPos;
         }
-        StartCoroutine(MoveToTarget(dist));
+        StartCoroutine(MoveToTarget(target));
     }
 
     #endregion
