@@ -8,8 +8,8 @@ public class CameraFollow : MonoBehaviour {
 
     Transform target;
 
-    private float clampXMin = -5.66f;
-    private float clampXMax = 5.66f;
+    private float clampXMin = ConstValue.MapSizeMinX;
+    private float clampXMax = ConstValue.MapSizeMaxX;
 
     float offsetX;
     bool isPause;

@@ -209,7 +209,7 @@ public class EnemyProtein : EnemyBase
         }
         for (int i = 0; i < count; i++)
         {
-            Vector3 pos = new Vector3(UnityEngine.Random.Range(-5.66f, 5.66f), UnityEngine.Random.Range(-3.08f, 3.8f), 0);
+            Vector3 pos = new Vector3(UnityEngine.Random.Range(ConstValue.MapSizeMinX, ConstValue.MapSizeMaxX), UnityEngine.Random.Range(ConstValue.MapSizeMinY, ConstValue.MapSizeMaxY), 0);
             GameObject obj = Instantiate<GameObject>(handSrc, pos, Quaternion.identity);
             EnemyAttack attack = obj.GetComponent<EnemyAttack>();
             attack.damage = MyDamage;

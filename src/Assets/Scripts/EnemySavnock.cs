@@ -99,7 +99,7 @@ public class EnemySavnock : EnemyBase
         {
             GameObject smokeObj = GameObject.Instantiate<GameObject>(blackSmokeSrc, transform.position, Quaternion.identity);
             smokeObj.transform.localScale = Vector3.one * 0.6f;
-            var randomPos = new Vector3(UnityEngine.Random.Range(-5.66f + offsetX, 5.66f - offsetX), UnityEngine.Random.Range(-3.08f + offsetY, 3.8f - offsetY), 0);
+            var randomPos = new Vector3(UnityEngine.Random.Range(ConstValue.MapSizeMinX + offsetX, ConstValue.MapSizeMaxX - offsetX), UnityEngine.Random.Range(ConstValue.MapSizeMinY + offsetY, ConstValue.MapSizeMaxY - offsetY), 0);
 
             modelTrans.gameObject.SetActive(false);
             yield return new WaitForSeconds(0.3f);
@@ -125,7 +125,7 @@ public class EnemySavnock : EnemyBase
         float offsetY = 1.3f;
         for (int i = 0; i < 6; i++)
         {
-            var randomPos = new Vector3(UnityEngine.Random.Range(-5.66f + offsetX, 5.66f - offsetX), UnityEngine.Random.Range(-3.08f + offsetY, 3.8f - offsetY), 0);
+            var randomPos = new Vector3(UnityEngine.Random.Range(ConstValue.MapSizeMinX + offsetX, ConstValue.MapSizeMaxX - offsetX), UnityEngine.Random.Range(ConstValue.MapSizeMinY + offsetY, ConstValue.MapSizeMaxY - offsetY), 0);
             EnemyData enemyData = EnemyDataManager.Instance.GetEnemyData(tombstoneId);
             GameObject tombStoneObj = GameObject.Instantiate<GameObject>(enemyData.enemyPrefabSrc, randomPos, Quaternion.identity);
             EnemyBase enemy = tombStoneObj.GetComponent<EnemyBase>();

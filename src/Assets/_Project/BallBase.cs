@@ -602,7 +602,7 @@ public class BallBase : MonoBehaviour
                     TryRemoveWeapon(PlayerInfo.Instance.myData.myItem);
                     PlayerInfo.Instance.myData.myItem = EWeapon.NONE;
                 }
-                UIGameManager.Instance.status[0].SetItemDurabilityFillAmount((int)PlayerInfo.Instance.myData.itemDurabilityTime / (float)10);
+                UIGameManager.Instance.status[0].SetItemDurabilityFillAmount((int)PlayerInfo.Instance.myData.itemDurabilityTime / (float)ConstValue.durabilityMax);
             }
         }
 

@@ -102,8 +102,8 @@ public class EnemyGunslinger : EnemyBase
         {
             Instantiate(blackSmokeSrc, transform.position, Quaternion.identity);
 
-            var randomPos = new Vector3(Random.Range(-5.66f + offset, 5.66f - offset),
-                                        Random.Range(-3.08f + offset, 3.8f - offset), 
+            var randomPos = new Vector3(Random.Range(ConstValue.MapSizeMinX + offset, ConstValue.MapSizeMaxX - offset),
+                                        Random.Range(ConstValue.MapSizeMinY + offset, ConstValue.MapSizeMaxY - offset), 
                                         0);
             transform.position = randomPos;
             if (Random.Range(0f, 100f) < 50f)

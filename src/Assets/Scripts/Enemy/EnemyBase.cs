@@ -368,8 +368,7 @@ public class EnemyBase : MonoBehaviour
 
         if (isCritical)
         {
-            float criticalMulti = 2f;
-            damage = (int)(damage * criticalMulti);
+            damage = (int)(damage * ConstValue.CriticalRatio);
             
             UIGameManager.Instance.DamageText(transform.position + randomPosition, damage, EDamageType.CRITICAL);
         }

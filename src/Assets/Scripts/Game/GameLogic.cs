@@ -46,7 +46,7 @@ public class GameLogic : MonoBehaviour
             if (PlayerInfo.Instance.myData.myItem != EWeapon.NONE) {
                 ballBase.TryAddWeapon(PlayerInfo.Instance.myData.myItem);
                 UIGameManager.Instance.status[0].SetItemSlot(WeaponDataManager.Instance.GetWeaponData(PlayerInfo.Instance.myData.myItem));
-                UIGameManager.Instance.status[0].SetItemDurabilityFillAmount((int)PlayerInfo.Instance.myData.itemDurabilityTime / 10f);
+                UIGameManager.Instance.status[0].SetItemDurabilityFillAmount((int)PlayerInfo.Instance.myData.itemDurabilityTime / (float)ConstValue.durabilityMax);
             } else {
                 UIGameManager.Instance.status[0].SetItemSlot(null);
                 UIGameManager.Instance.status[0].SetItemDurabilityFillAmount(0);
@@ -87,7 +87,7 @@ public class GameLogic : MonoBehaviour
         if (PlayerInfo.Instance.myData.myItem != EWeapon.NONE) {
             ballBase.TryAddWeapon(PlayerInfo.Instance.myData.myItem);
             UIGameManager.Instance.status[0].SetItemSlot(WeaponDataManager.Instance.GetWeaponData(PlayerInfo.Instance.myData.myItem));
-            UIGameManager.Instance.status[0].SetItemDurabilityFillAmount((int)PlayerInfo.Instance.myData.itemDurabilityTime / 10f);
+            UIGameManager.Instance.status[0].SetItemDurabilityFillAmount((int)PlayerInfo.Instance.myData.itemDurabilityTime / (float)ConstValue.durabilityMax);
         } else {
             UIGameManager.Instance.status[0].SetItemSlot(null);
             UIGameManager.Instance.status[0].SetItemDurabilityFillAmount(0);

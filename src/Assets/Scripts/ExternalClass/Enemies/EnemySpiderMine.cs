@@ -39,7 +39,7 @@ public class EnemySpiderMine : EnemyBase
 
         float offset = 1.3f;
 
-        Vector3 nowTarget = new Vector3(Random.Range(-5.66f + offset, 5.66f - offset), Random.Range(-3.08f + offset, 3.8f - offset));
+        Vector3 nowTarget = new Vector3(Random.Range(ConstValue.MapSizeMinX + offset, ConstValue.MapSizeMaxX - offset), Random.Range(ConstValue.MapSizeMinY + offset, ConstValue.MapSizeMaxY - offset));
 
         headAnim.Play("Idle");
         legAnim.Play("Move");

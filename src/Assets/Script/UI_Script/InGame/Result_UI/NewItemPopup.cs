@@ -61,10 +61,10 @@ public class NewItemPopup : MonoBehaviour
     player0.TryAddWeapon(myData.id);
 
 		PlayerInfo.Instance.myData.myItem = myData.id;
-		PlayerInfo.Instance.myData.itemDurabilityTime = 10;
+		PlayerInfo.Instance.myData.itemDurabilityTime = ConstValue.durabilityMax;
 		PlayerInfo.Instance.SaveData();
 		UIGameManager.Instance.status[0].SetItemSlot(WeaponDataManager.Instance.GetWeaponData(myData.id));
-		UIGameManager.Instance.status[0].SetItemDurabilityFillAmount((int)PlayerInfo.Instance.myData.itemDurabilityTime / 10f);
+		UIGameManager.Instance.status[0].SetItemDurabilityFillAmount((int)PlayerInfo.Instance.myData.itemDurabilityTime / (float)ConstValue.durabilityMax);
 
 		Close();
 	}
