@@ -41,7 +41,7 @@ public class EnemiesPositionHelper : MonoBehaviour
         enemyDic.Add(newRect, enemy);
 
 
-        if (CheckInCamera(enemy.transform))
+        if (IsOutOfCamera(enemy.transform))
         {
             Vector3 cameraPos = Camera.main.transform.position;
             Vector3 objectPos = enemy.transform.position;
@@ -55,9 +55,9 @@ public class EnemiesPositionHelper : MonoBehaviour
 
             Vector3 lookDir = objectPos - playerPos;
 
-            float minusOne = Mathf.Abs(dir.x) / Mathf.Abs(dir.y);
+            float xPerY = Mathf.Abs(dir.x) / Mathf.Abs(dir.y);
 
-            newRect.anchoredPosition = new Vector2(dir.x < 0 ? -widthHalf : widthHalf, dir.y < 0 ? -widthHalf / minusOne : widthHalf / minusOne);
+            newRect.anchoredPosition = new Vector2(dir.x < 0 ? -widthHalf : widthHalf, dir.y < 0 ? -widthHalf / xPerY : widthHalf / xPerY);
             newRect.transform.up = lookDir;
         }
         else
@@ -75,7 +75,7 @@ public class EnemiesPositionHelper : MonoBehaviour
         {
             if (uiObject.Value != null)
             {
-                if (CheckInCamera(uiObject.Value.transform))
+                if (IsOutOfCamera(uiObject.Value.transform))
                 {
                     if (uiObject.Key.gameObject.activeSelf == false)
                     {
@@ -90,9 +90,9 @@ public class EnemiesPositionHelper : MonoBehaviour
 
                     Vector3 lookDir = objectPos - playerPos;
 
-                    float minusOne = Mathf.Abs(dir.x) / Mathf.Abs(dir.y);
+                    float xPerY = Mathf.Abs(dir.x) / Mathf.Abs(dir.y);
 
-                    uiObject.Key.anchoredPosition = new Vector2(dir.x < 0 ? -widthHalf : widthHalf, dir.y < 0 ? -widthHalf / minusOne : widthHalf / minusOne);
+                    uiObject.Key.anchoredPosition = new Vector2(dir.x < 0 ? -widthHalf : widthHalf, dir.y < 0 ? -widthHalf / xPerY : widthHalf / xPerY);
                     uiObject.Key.transform.up = lookDir;
                 }
                 else
@@ -115,7 +115,7 @@ public class EnemiesPositionHelper : MonoBehaviour
         }
     }
 
-    private bool CheckInCamera(Transform enemyTrans)
+    private bool IsOutOfCamera(Transform enemyTrans)
     {
         Vector3 targetOnScreen = Camera.main.WorldToViewportPoint(enemyTrans.position);
 

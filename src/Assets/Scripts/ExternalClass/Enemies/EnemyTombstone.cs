@@ -13,12 +13,12 @@ public class EnemyTombstone : EnemyBase
     #region Public Method
     public override void Action()
     {
-        StartCoroutine(MoveToPlayer());
+        StartCoroutine(SpawnEnemy());
     }
     #endregion
     #region Private Method
 
-    private IEnumerator MoveToPlayer()
+    private IEnumerator SpawnEnemy()
     {
         if (firstTurn)
         {
