@@ -242,7 +242,7 @@ public class PlayerInfo : MonoBehaviour
 
 	IEnumerator RubyCoroutine()
 	{
-		int startCoin = SHOWRUBY;
+		int startRuby = SHOWRUBY;
 		
 		float totalTime = 0f;
 		float duration = rubyDuration;
@@ -253,7 +253,7 @@ public class PlayerInfo : MonoBehaviour
 		{
 			totalTime += Time.unscaledDeltaTime;
 			float ratio = totalTime / duration;
-			SHOWRUBY = (int)Mathf.Lerp(startCoin, myData.ruby, ratio);
+			SHOWRUBY = (int)Mathf.Lerp(startRuby, myData.ruby, ratio);
 			if(ratio >= 1f)
 				break;
 			

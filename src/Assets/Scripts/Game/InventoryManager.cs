@@ -40,9 +40,7 @@ public class InventoryManager : MonoBehaviour
     public void LoadData() {
         string savedData = ObscuredPrefs.GetString("INVENTORY");
         if (!string.IsNullOrEmpty(savedData)) {
-            string jdata = savedData;
-            MyInventoryData newData = JsonUtility.FromJson<MyInventoryData>(jdata);
-            myData = newData;
+            myData = JsonUtility.FromJson<MyInventoryData>(savedData);
 
             for (int i = 0; i < myData.myCharacterDataList.Count; i++) {
                 myData.myCharacterDataList[i].baseData = CharacterDataManager.Instance.GetCharacterData(myData.myCharacterDataList[i].baseData.id);

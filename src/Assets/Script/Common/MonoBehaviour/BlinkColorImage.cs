@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class BlinkColorImage : MonoBehaviour
 {
-    Image mySprite;
+    Image myImage;
 
     public float blinkIntervalTime = 0.7f;
     public float blinkStopTime = 0.2f;
@@ -21,9 +21,9 @@ public class BlinkColorImage : MonoBehaviour
 
     void Awake()
     {
-        mySprite = GetComponent<Image>();
-        if(mySprite == null)
-            mySprite = GetComponentInChildren<Image>();
+        myImage = GetComponent<Image>();
+        if(myImage == null)
+            myImage = GetComponentInChildren<Image>();
     }
 
     void OnEnable()
@@ -47,8 +47,8 @@ public class BlinkColorImage : MonoBehaviour
         else
             wait = new WaitForSeconds(blinkStopTime);
 
-        if(mySprite != null)
-            newColor = mySprite.color;
+        if(myImage != null)
+            newColor = myImage.color;
 
         while(true)
         {
@@ -73,8 +73,8 @@ public class BlinkColorImage : MonoBehaviour
 
             newColor = Color.Lerp(fromColor, toColor, ratio);
 
-            if(mySprite != null)
-                mySprite.color = newColor;
+            if(myImage != null)
+                myImage.color = newColor;
 
 
             if(blinkTotalTime >= blinkIntervalTime)

@@ -17,7 +17,6 @@ public class WeaponContentInfo : MonoBehaviour
 
         string str = string.Empty;
         string str2 = string.Empty;
-        int k = stat.value;
       
         switch (myAbilityType)
         {
@@ -41,7 +40,7 @@ public class WeaponContentInfo : MonoBehaviour
         }
 
         nameText.text = str;
-        contentText.text = k.ToString("N0") + str2;
+        contentText.text = stat.value.ToString("N0") + str2;
     }
 
     public void SetColor(Color color)

@@ -82,8 +82,8 @@ public class WeaponInfo : MonoBehaviour
 
         int characterAtkPoint = 0;
 
-        var c = CharacterDataManager.Instance.GetCharacterData(PlayerInfo.Instance.myData.mySelectSkin);
-        foreach (var item in c.abilityStats)
+        var characterData = CharacterDataManager.Instance.GetCharacterData(PlayerInfo.Instance.myData.mySelectSkin);
+        foreach (var item in characterData.abilityStats)
         {
             if (item.ability == EAbility.ATK)
             {

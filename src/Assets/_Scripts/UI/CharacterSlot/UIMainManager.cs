@@ -344,8 +344,7 @@ public class UIMainManager : MonoBehaviour {
         nextCanvas.alpha = 0;
         nextCanvas.DOFade(1f, 0.6f);
 
-        var r = nextCanvas.GetComponent<RectTransform>();
-        r.localScale = Vector3.one;
+        nextCanvas.GetComponent<RectTransform>().localScale = Vector3.one;
 
         for (int i = 0; i < bottomButtonsActives.Length; i++)
         {
@@ -420,9 +419,9 @@ public class UIMainManager : MonoBehaviour {
     [SerializeField]
     private GameObject pausePopupObj;
 
-    public void SettingSetActive(bool aa)
+    public void SettingSetActive(bool active)
     {
-        pausePopupObj.SetActive(aa);
+        pausePopupObj.SetActive(active);
     }
 
     [SerializeField]

@@ -206,10 +206,10 @@ public class SelectCharacter : MonoBehaviour
         int prevAttack = 0;
         int prevHp = 0;
 
-        float untilabsval = (float)prevHp / 100f;
+        float bonusHpRatio = prevHp / 100f;
 
         atkText.text = (PlayerInfo.Instance.myData.ATK + prevAttack).ToString("N0");
-        hpText.text = (basehp + (int)(basehp * untilabsval)).ToString("N0");
+        hpText.text = (basehp + (int)(basehp * bonusHpRatio)).ToString("N0");
 
         bonusAtkText.text = prevattackstr;
         bonusHpText.text = prevhpstr;
@@ -222,10 +222,8 @@ public class SelectCharacter : MonoBehaviour
         mainSelectedWeaponInfo[2].SetWeaponData(
             InventoryManager.Instance.GetInventoryWeaponData(PlayerInfo.Instance.myData.myThirdWeapon));
 
-        MyInventoryCharacter mys
-            = InventoryManager.Instance.GetInventoryCharacterData(PlayerInfo.Instance.myData.mySelectSkin);        
-
-        mainSelectedCharacterInfo.SetCharacterInfo(mys);
+        mainSelectedCharacterInfo.SetCharacterInfo(
+            InventoryManager.Instance.GetInventoryCharacterData(PlayerInfo.Instance.myData.mySelectSkin));
     }
 
     public void OpenWeaponDetailInfo(int index)
