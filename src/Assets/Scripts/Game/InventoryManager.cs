@@ -95,7 +95,7 @@ public class InventoryManager : MonoBehaviour
                 myData.myCharacterDataList.Add(data);
                 myCharacterDataDic.Add((ECharacter)i, data);
             }
-            for (int i = 1; i < 21; i++) {
+            for (int i = 1; i < (int)EWeapon.END; i++) {
                 MyInventoryWeapon data = new MyInventoryWeapon();
                 data.baseData = WeaponDataManager.Instance.GetWeaponData((EWeapon)i);
                 myData.myWeaponDataList.Add(data);

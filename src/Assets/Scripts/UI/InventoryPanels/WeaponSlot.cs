@@ -100,13 +100,13 @@ public class WeaponSlot : MonoBehaviour
             switch (myData.grade)
             {
                 case (int)EGrade.FIRST:
-                    if (myData.level >= 15 && myData.grade == (int)EGrade.FIRST)
+                    if (myData.level >= ConstValue.FirstEvolutionLevel && myData.grade == (int)EGrade.FIRST)
                     {
                         canEvolution = true;
                     }
                     break;
                 case (int)EGrade.SECOND:
-                    if (myData.level >= 60 && myData.grade == (int)EGrade.SECOND)
+                    if (myData.level >= ConstValue.SecondEvolutionLevel && myData.grade == (int)EGrade.SECOND)
                     {
                         canEvolution = true;
                     }

@@ -92,7 +92,7 @@ public class WeaponInfo : MonoBehaviour
             }
         }
 
-        int totalAtk = (int)PlayerInfo.Instance.myData.playerLevel - 1 + 10 + myData.ATK;
+        int totalAtk = (int)PlayerInfo.Instance.myData.playerLevel - 1 + ConstValue.playerStartAtk + myData.ATK;
 
         totalAtk += characterAtkPoint;
 
